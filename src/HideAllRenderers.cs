@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HideAllRenderers : MonoBehaviour
+{
+	public bool show;
+
+	public virtual void  Start ()
+	{
+		Component[] allRenderers = null;
+		allRenderers = GetComponentsInChildren (typeof(Renderer));
+		Renderer rendererComponent;
+		int index = 0;
+		Component[] renderers = allRenderers;
+		for (int count = renderers.Length; index < count; index++) {
+			rendererComponent = (Renderer) renderers [index];
+			rendererComponent.enabled = show;
+		}
+	}
+
+	public virtual void  Main ()
+	{
+	}
+}

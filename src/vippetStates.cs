@@ -1,0 +1,17 @@
+using System;
+
+[Serializable]
+public enum vippetStates
+{
+	SELECTED = 0,
+	IDLE = 1,
+	RUNNING = 2,
+	GOINGTOBUILDING = 3,
+	ENTERINGBUILDING = 4,
+	ENTEREDBUILDING = 5,
+	GOINGTOEAT = 6,
+	EATING = 7,
+	GOINGTOSLEEP = 8,
+	SLEEPING = 9,
+	EXITING = 10
+}
