@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static partial class Levels
+{
+	public static void VippetSelection()
+	{
+		Build.MainCamera(new Vector3(0, 1, -10), new Vector3(0, 1, 0));
+	}
+}
