@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,8 +23,19 @@ public abstract class Game : IDisposable
 	/// Starts the player, with prefs lines ("i key value" / "s key value") written first.
 	protected void Start(int width = 1024, int height = 768, params string[] prefLines)
 	{
-		File.WriteAllLines(prefs, prefLines.Select(l => l.Replace(' ', '\t').Replace("\t\t", " ")));
+		File.WriteAllLines(prefs, prefLines.Select(l => string.Join("\t", l.Split(new[] { ' ' }, 3))));
 		Player.Start(prefs, width, height, output.Add);
+	}
+
+	/// Starts at a level as if Home had been passed: the PlayerData object made from its prefab, then the level loaded.
+	protected void StartAt(string level, params string[] prefLines)
+	{
+		Start(1024, 768, prefLines);
+		GameObject data = (GameObject)Object.Instantiate(Levels.PlayerDataPrefab());
+		data.name = "PlayerData";
+		Player.Frames(1);
+		Engine.LoadNow(level);
+		Run("wait 0.1");
 	}
 
 	protected void Run(params string[] commands) { foreach (string c in commands) Player.Run(c); }
