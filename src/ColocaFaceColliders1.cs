@@ -73,7 +73,7 @@ public class ColocaFaceColliders1 : MonoBehaviour {
 						
 						//Afegim el collider del pentinat
 						
-						cabell = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot").gameObject;
+						cabell = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot").gameObject;
 						
 						// The hair root gets a sphere of radius bonesCollidersSize and the Vippet
 						// tag.

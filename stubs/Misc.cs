@@ -13,14 +13,18 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime, timeScale = 1, realtimeSinceStartup;
 		public static int frameCount;
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1; frameCount = 0; }
+		/// The clocks kept in double, as the engine keeps them, so whole seconds stay whole.
+		static double clock, realClock;
+		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; clock = realClock = 0; timeScale = 1; frameCount = 0; }
 		/// A fixed 30 frames a second, scaled by timeScale.
 		internal static void Advance()
 		{
 			frameCount++;
 			deltaTime = timeScale / 30f;
-			time += deltaTime;
-			realtimeSinceStartup += 1 / 30f;
+			clock += timeScale / 30.0;
+			time = (float)clock;
+			realClock += 1 / 30.0;
+			realtimeSinceStartup = (float)realClock;
 		}
 	}
 
