@@ -59,6 +59,35 @@ public class PiecesTests : Game
 	}
 
 	[Fact]
+	public void FourSidesTransitionFadingOutOpensThePanelsRaisesTheMusicAndLoadsNothing()
+	{
+		GameObject[] panels = null;
+		AudioSource music = null;
+		Scene(() =>
+		{
+			GameObject t = Build.Obj("Transition");
+			panels = new[] { Build.Obj("CuadreLeft", t, -0.5f, 0.5f), Build.Obj("CuadreRight", t, 1.5f, 0.5f), Build.Obj("CuadreTop", t, 0.5f, 1.5f), Build.Obj("CuadreBottom", t, 0.5f, -0.5f) };
+			music = Build.Add<AudioSource>(Build.Obj("Music"), a => a.volume = 0.2f);
+			Build.Add<FourSidesTransition>(t, f =>
+			{
+				f.cuadreLeft = panels[0]; f.cuadreRight = panels[1]; f.cuadreTop = panels[2]; f.cuadreBottom = panels[3];
+				f.fadeMode = FadeModes.FadeOut; f.fade = true; f.fadeAudio = true; f.audioObject = music.gameObject; f.level = "Home";
+			});
+		});
+		Player.Frames(1);
+		Assert.InRange(panels[1].transform.position.x, 0.5f, 0.55f);
+		Assert.InRange(panels[2].transform.position.y, 0.5f, 0.55f);
+		Run("wait 4");
+		Near(-0.5f, panels[0].transform.position.x);
+		Near(1.5f, panels[1].transform.position.x);
+		Near(1.5f, panels[2].transform.position.y);
+		Near(-0.5f, panels[3].transform.position.y);
+		Near(1, music.volume);
+		Assert.DoesNotContain(output, l => l.StartsWith("level"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void FadeAudioReachesItsVolumeAndRemovesItself()
 	{
 		AudioSource music = null, voice = null;
@@ -252,6 +281,23 @@ public class PiecesTests : Game
 		Assert.False(markers[1].renderer.enabled);
 		Assert.Contains(Screen, l => l.EndsWith(" Distance 0 to 1: 374"));
 		Assert.False(markers[2].renderer.enabled);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ScreenPrintsClampsRowsKeepsTheFpsSlotAndStaysQuietWithoutMessages()
+	{
+		ScreenPrints sp = null;
+		Scene(() => { sp = Build.ScreenPrints().GetComponent<ScreenPrints>(); sp.showFPS = true; sp.slotFPS = 3; });
+		Run("wait 1.1");
+		sp.Print("hidden", 2);
+		sp.showMsgs = true;
+		sp.Print("last", 12);
+		sp.Print("fps row", 3);
+		Player.Frames(1);
+		Assert.DoesNotContain(Screen, l => l.EndsWith(" hidden") || l.EndsWith(" fps row"));
+		Assert.Equal("last", sp.transform.Find("Text10").guiText.text);
+		Assert.Equal("30.00", sp.transform.Find("Text4").guiText.text);
 		NoErrors();
 	}
 
