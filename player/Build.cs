@@ -9,6 +9,8 @@ public static class Build
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.localRotation = Quaternion.identity;
+		go.transform.localScale = Vector3.one;
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
 	}
