@@ -51,7 +51,7 @@ public static class Player
 				break;
 			case "lift": Input.Lift(); Frames(1); break;
 			case "tap": Tap(line.Trim().Substring(4).Trim()); break;
-			case "type": Input.Type(line.TrimStart().Substring(4).TrimStart()); Frames(1); break;
+			case "type": Input.Type(line.TrimStart().Length > 5 ? line.TrimStart().Substring(5) : ""); Frames(1); break;
 			case "key":
 				if (a.Length > 1 && a[1] == "escape") Input.Key(KeyCode.Escape);
 				else if (a.Length > 1 && a[1] == "backspace") Input.Type(new string('\b', a.Length > 2 ? int.Parse(a[2]) : 1));
@@ -94,7 +94,7 @@ public static class Player
 	/// The last frame's screen: the GUI's items, then each shown GUITexture and GUIText.
 	public static List<string> Show()
 	{
-		List<string> lines = new List<string>(GUI.Drawn);
+		List<string> lines = GUI.Drawn.Select(d => d.Replace("\n", "\\n")).ToList();
 		foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy))
 		{
 			GUITexture t = go.GetComponent<GUITexture>();

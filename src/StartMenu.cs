@@ -282,7 +282,7 @@ public class StartMenu : MonoBehaviour {
 					print( "Free a slot!" );
 					this.messageWindow.show = true;
 					this.messageWindow.invoker = this.gameObject;
-					this.messageWindow.message = Languages.GetText( "Slots busy" );
+					this.messageWindow.message = Languages.GetText( "Slots Busy" );
 					this.GUIEnabled = false;
 				}
 			}
