@@ -103,8 +103,8 @@ public static partial class Levels
 			w.vGUISkin = new GUISkin { name = "vippetsSkin" };
 			w.guiSkinSmall = new GUISkin { name = "vippetsSkinSmall" };
 			w.smallScreen = 800;
-			w.backGroundTexture = Build.Tex("blockedWindow", 400, 160);
-			w.windowTextRect = new Rect(20, 40, 360, 110);
+			w.backGroundTexture = Build.Tex("blockedWindow", 400, 100);
+			w.windowTextRect = new Rect(20, 35, 360, 60);
 			w.closeBtnRect = new Rect(360, 5, 35, 35);
 		});
 	}
