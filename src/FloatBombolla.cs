@@ -58,6 +58,8 @@ public class FloatBombolla : MonoBehaviour
 				audio.pitch = (2 - transform.localScale.x * 2);
 				audio.PlayOneShot (petaBombollaAudio);
 				Destroy (gameObject, 0.05f);
+				// Off until it goes, so the frames before the delayed destroy do not score it again.
+				enabled = false;
 				
 			}
 			if (transform.position.y <= destructionYPos)
