@@ -4,10 +4,16 @@ using Xunit;
 
 public class SalonTests : Game
 {
-	void Salon(int points = 25)
+	void Salon()
 	{
-		StartAt("Peluqueria", "i LastPlayer 1", "s LastSelectedVippet Taylor", "i 1TaylorPoints " + points);
+		StartAt("Peluqueria", "i LastPlayer 1", "s LastSelectedVippet Taylor", "i 1TaylorPoints 25");
 		Run("wait 1");
+	}
+
+	/// Plays tenths of a second until the condition holds, at most 20 s.
+	void Until(System.Func<bool> done)
+	{
+		for (int i = 0; i < 200 && !done(); i++) Run("wait 0.1");
 	}
 
 	/// A click where the main camera sees a world point.
@@ -28,7 +34,7 @@ public class SalonTests : Game
 	GameObject Risen(System.Func<GameObject, bool> match)
 	{
 		Run("release", "wait 1");
-		while (Bubbles.Any(b => !b.collider.enabled)) Run("wait 0.1");
+		Until(() => Bubbles.All(b => b.collider.enabled));
 		return Bubbles.First(b => match(b) && Front(b));
 	}
 
@@ -128,7 +134,7 @@ public class SalonTests : Game
 		Salon();
 		StartCombing();
 		ClickAt(Pos("capCollider"), "press");
-		while (!Bubbles.Any(b => b.transform.Find("Bitxo").renderer.enabled)) Run("wait 0.1");
+		Until(() => Bubbles.Any(b => b.transform.Find("Bitxo").renderer.enabled));
 		GameObject bug = Risen(b => b.transform.Find("Bitxo").renderer.enabled);
 		Transform bitxo = bug.transform.Find("Bitxo");
 		ClickAt(bug.transform.position);
@@ -149,7 +155,7 @@ public class SalonTests : Game
 		Salon();
 		StartCombing();
 		ClickAt(Pos("capCollider"), "press");
-		while (!Bubbles.Any(Small)) Run("wait 0.1");
+		Until(() => Bubbles.Any(Small));
 		GameObject bubble = Risen(Small);
 		ClickAt(bubble.transform.position);
 		Run("wait 1.2");
@@ -206,7 +212,7 @@ public class SalonTests : Game
 		Salon();
 		Run("tap ExitButton");
 		Animation door = GameObject.Find("Porta").animation;
-		while (!door.IsPlaying("Take 001")) Run("wait 0.1");
+		Until(() => door.IsPlaying("Take 001"));
 		Assert.Equal(-1, door["Take 001"].speed);
 		Assert.DoesNotContain("s\tLastScene\tPeluqueria", Prefs());
 		Run("wait 2");
