@@ -52,6 +52,27 @@ public class EverywhereTests : Game
 		Assert.False(Player.Run("wait 1"));
 	}
 
+	static GameObject ShownNeed()
+	{
+		return Assert.Single(Engine.Objects, o => o.transform.parent != null && o.transform.parent.name == "NeedsHolder" && o.renderer.enabled);
+	}
+
+	[Fact]
+	public void OnePetAtATimeShowsANeedAndKeepsItInTheNextLevel()
+	{
+		StartAt("Street", "i LastPlayer 1", "s LastSelectedVippet Taylor", "s LastScene Habitacio");
+		Run("wait 30");
+		GameObject icon = ShownNeed();
+		string pet = icon.transform.root.name;
+		Assert.Contains("VippetShowingANeed\t" + pet, Prefs());
+		ClickOn("peluqueriaShortCut");
+		Run("wait 2");
+		Assert.Contains("level 4 Peluqueria", output);
+		GameObject again = ShownNeed();
+		Assert.Equal(pet + " " + icon.name, again.transform.root.name + " " + again.name);
+		NoErrors();
+	}
+
 	[Fact]
 	public void EachSlotKeepsItsOwnPointsInTheHud()
 	{
