@@ -10,12 +10,7 @@ namespace UnityEngine
 	public enum KeyCode { None = 0, Backspace = 8, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public class GUIStyle { }
-
-	public class GUISkin : Object
-	{
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), textField = new GUIStyle(), box = new GUIStyle();
-	}
+	public class GUISkin : Object { }
 
 	public static class Screen
 	{
@@ -166,10 +161,8 @@ namespace UnityEngine
 
 		static string Name(Texture t) { return t == null ? "" : t.name; }
 
-		public static bool Button(Rect r, string text) { return Button(r, text, null); }
-		public static bool Button(Rect r, Texture image) { return Button(r, Name(image), null); }
-		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, Name(image), style); }
-		public static bool Button(Rect r, string text, GUIStyle style)
+		public static bool Button(Rect r, Texture image) { return Button(r, Name(image)); }
+		public static bool Button(Rect r, string text)
 		{
 			Rect hit = Visible(Record("button", r, text));
 			if (!enabled || used || !released || press == null) return false;
@@ -179,17 +172,14 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect r, string text) { Record("label", r, text); }
-		public static void Label(Rect r, string text, GUIStyle style) { Record("label", r, text); }
 		public static void Label(Rect r, Texture image) { Record("label", r, Name(image)); }
-		public static void Label(Rect r, Texture image, GUIStyle style) { Record("label", r, Name(image)); }
 
 		public static void DrawTexture(Rect r, Texture image) { Record("texture", r, Name(image)); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { Record("texture", r, Name(image)); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { Record("texture", r, Name(image)); }
 
-		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
 		/// Focus comes from a click on the field; typed characters go to the focused one, up to maxLength.
-		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
+		public static string TextField(Rect r, string text, int maxLength)
 		{
 			text = text ?? "";
 			int id = field++;

@@ -11,20 +11,16 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, timeScale = 1, realtimeSinceStartup;
-		public static int frameCount;
-		/// The clocks kept in double, as the engine keeps them, so whole seconds stay whole.
-		static double clock, realClock;
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; clock = realClock = 0; timeScale = 1; frameCount = 0; }
+		public static float time, deltaTime, timeScale = 1;
+		/// The clock kept in double, as the engine keeps it, so whole seconds stay whole.
+		static double clock;
+		internal static void Reset() { time = deltaTime = 0; clock = 0; timeScale = 1; }
 		/// A fixed 30 frames a second, scaled by timeScale.
 		internal static void Advance()
 		{
-			frameCount++;
 			deltaTime = timeScale / 30f;
 			clock += timeScale / 30.0;
 			time = (float)clock;
-			realClock += 1 / 30.0;
-			realtimeSinceStartup = (float)realClock;
 		}
 	}
 
@@ -44,7 +40,6 @@ namespace UnityEngine
 		internal static void Reset() { loadedLevelName = ""; loadedLevel = 0; }
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
-		public static bool isLoadingLevel { get { return Engine.pendingLevel != null; } }
 		public static void OpenURL(string url) { Engine.Write("open URL " + url); }
 		public static void Quit()
 		{
@@ -139,18 +134,14 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Texture mainTexture;
-		public Color color = Color.white;
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 		public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
 		public void SetTextureScale(string property, Vector2 scale) { scales[property] = scale; }
 		public Vector2 GetTextureOffset(string property) { Vector2 v; return offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
 		public Vector2 GetTextureScale(string property) { Vector2 v; return scales.TryGetValue(property, out v) ? v : new Vector2(1, 1); }
 		internal Material Copy()
 		{
-			Material m = new Material { mainTexture = mainTexture, color = color, name = name };
+			Material m = new Material { name = name };
 			m.offsets = new Dictionary<string, Vector2>(offsets);
 			m.scales = new Dictionary<string, Vector2>(scales);
 			return m;
@@ -162,7 +153,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material mat = new Material();
 		public Material material { get { return mat; } set { mat = value; } }
-		public Material sharedMaterial { get { return mat; } set { mat = value; } }
 		internal override void Cloned() { mat = mat == null ? null : mat.Copy(); }
 	}
 
@@ -175,19 +165,18 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		public float volume = 1, pitch = 1;
 		public bool isPlaying;
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+		public float fieldOfView = 60;
 		public int cullingMask = -1;
 		public float aspect { get { return Screen.width / (float)Screen.height; } }
 		/// The enabled camera tagged MainCamera on an active object.
@@ -223,8 +212,7 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1, range = 10;
-		public Color color = Color.white;
+		public float intensity = 1;
 	}
 
 	public class Projector : Behaviour
@@ -236,15 +224,12 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true, enabled = true;
-		public float minEmission = 10, maxEmission = 10;
-		public int particleCount;
-		public void Emit() { particleCount++; }
 	}
 
 	public class AnimationState
 	{
 		public string name;
-		public float time, speed = 1, weight = 1, length = 1;
+		public float time, speed = 1, length = 1;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float normalizedTime { get { return time / length; } set { time = value * length; } }

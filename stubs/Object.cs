@@ -7,8 +7,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	public class Object
 	{
@@ -66,7 +64,6 @@ namespace UnityEngine
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		/// In the scene: not destroyed and not part of a prefab.
 		internal bool InScene { get { return !destroyed && !tr.root.gameObject.isPrefab; } }
 		internal bool Live { get { return InScene && activeInHierarchy; } }
@@ -103,11 +100,6 @@ namespace UnityEngine
 				if (ok) return go;
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return Engine.objects.Find(go => go.Live && go.tag == tag);
 		}
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
@@ -153,9 +145,8 @@ namespace UnityEngine
 		public Component AddComponent(string type) { return AddComponent(Engine.FindType(type)); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value, SendMessageOptions options)
+		public void SendMessage(string method) { SendMessage(method, null); }
+		public void SendMessage(string method, object value)
 		{
 			bool received = false;
 			foreach (Component c in components.ToArray())
@@ -163,7 +154,7 @@ namespace UnityEngine
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b != null && !b.destroyed && Engine.Call(b, method, value, true)) received = true;
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
@@ -192,7 +183,6 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
 		public Animation animation { get { return go.animation; } }
@@ -232,8 +222,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string method) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Method(GetType(), method).Invoke(this, null)); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -272,7 +260,6 @@ namespace UnityEngine
 		internal Transform parentRaw { set { parentT = value; value.children.Add(this); } }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale
@@ -292,8 +279,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -308,7 +293,6 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 point) { LookAt(point, Vector3.up); }
@@ -317,18 +301,10 @@ namespace UnityEngine
 			Vector3 d = point - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, up);
 		}
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space space)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (space == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Translate(Vector3 d) { Translate(d, Space.Self); }
-		public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		/// About the object's own axes.
+		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
+		/// Along the object's own axes.
+		public void Translate(Vector3 d) { position += rotation * d; }
 
 		/// A child by name or "a/b/c" path, active or not.
 		public Transform Find(string path)
@@ -343,7 +319,6 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string path) { return Find(path); }
 		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 	}
 
 	public class Coroutine

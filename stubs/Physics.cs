@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Vector3 extents { get { return size / 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
 		public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
 		internal static Bounds Of(IEnumerable<Vector3> points)
 		{
@@ -31,9 +30,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point, normal;
-		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public abstract class Collider : Component
@@ -200,28 +196,24 @@ namespace UnityEngine
 			return Engine.objects.Where(o => o.Live).SelectMany(o => o.components).OfType<Collider>().Where(c => c.Active).ToArray();
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, -5); }
-		/// The nearest enabled collider along the ray, skipping layer 2 (Ignore Raycast) and layers outside the mask.
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
+		/// The nearest enabled collider along the ray, skipping layer 2 (Ignore Raycast).
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
 			float best = distance;
 			foreach (Collider c in Colliders())
 			{
-				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if (c.gameObject.layer == 2) continue;
 				Vector3 n;
 				float t = c.Cast(ray, out n);
 				if (t >= 0 && t <= best)
 				{
 					best = t;
-					hit = new RaycastHit { collider = c, point = ray.GetPoint(t), normal = n, distance = t };
+					hit = new RaycastHit { collider = c, point = ray.GetPoint(t), normal = n };
 				}
 			}
 			return hit.collider != null;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance); }
 
 		internal static void Reset() { touching.Clear(); }
 
@@ -263,8 +255,7 @@ namespace UnityEngine
 
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, stoppingDistance, angularSpeed = 120, acceleration = 8;
-		public bool updateRotation = true;
+		public float speed = 3.5f;
 		Vector3 goal;
 		bool hasGoal, stopped;
 
@@ -279,23 +270,18 @@ namespace UnityEngine
 				stopped = false;
 			}
 		}
-		public bool SetDestination(Vector3 target) { destination = target; return true; }
 		public void Stop() { stopped = true; }
-		public void Resume() { stopped = false; }
-		public bool hasPath { get { return hasGoal && !stopped && remainingDistance > stoppingDistance; } }
-		public float remainingDistance { get { Vector3 d = destination - transform.position; d.y = 0; return d.magnitude; } }
-		public Vector3 velocity { get { return hasPath ? (destination - transform.position).normalized * speed : Vector3.zero; } }
 
 		internal void Walk()
 		{
 			if (!hasGoal || stopped) return;
 			Vector3 p = transform.position, d = goal - p;
 			d.y = 0;
-			float left = d.magnitude - stoppingDistance;
+			float left = d.magnitude;
 			if (left <= 1e-4f) return;
 			float step = Math.Min(speed * Time.deltaTime, left);
 			transform.position = p + d / d.magnitude * step;
-			if (updateRotation && step > 0) transform.rotation = Quaternion.LookRotation(d);
+			transform.rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 	}
 }
