@@ -19,7 +19,7 @@ public static partial class Levels
 		Build.Box("TouchFloor", null, new Vector3(0, -0.05f, 0), new Vector3(24, 0.1f, 12));
 
 		// The trigger reaches head height, where a selected pet's hair colliders stand in for its own.
-		GameObject cushion = Build.Box("StandingOnTop", null, new Vector3(4, 0.1f, -2), new Vector3(1.2f, 2, 1.2f));
+		GameObject cushion = Build.Box("StandingOnTop", null, new Vector3(2, 0.1f, -5), new Vector3(1.2f, 2, 1.2f));
 		cushion.collider.isTrigger = true;
 		cushion.GetComponent<BoxCollider>().center = new Vector3(0, 0.9f, 0);
 		Build.Add<StopVippet>(cushion, s => s.waitSecondsToStop = 1);
