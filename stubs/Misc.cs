@@ -241,7 +241,7 @@ namespace UnityEngine
 		public AnimationClip(string name) { this.name = name; }
 	}
 
-	/// A state per clip name, made on first use; a playing state's time advances, and a Once clip stops at its end.
+	/// A state per clip name, made on first use; a playing state's time advances (back, at a negative speed), and a Once clip stops at its end.
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
@@ -291,9 +291,10 @@ namespace UnityEngine
 					foreach (AnimationState s in a.states.Values.Where(s => s.enabled))
 					{
 						s.time += Time.deltaTime * s.speed;
-						if (s.time < s.length) continue;
-						if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) s.time %= s.length;
-						else if (s.wrapMode != WrapMode.ClampForever) { s.enabled = false; s.time = 0; }
+						if (s.time < s.length && (s.speed >= 0 || s.time > 0)) continue;
+						if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) s.time = (s.time % s.length + s.length) % s.length;
+						else if (s.wrapMode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
+						else { s.enabled = false; s.time = 0; }
 					}
 				}
 		}
