@@ -95,7 +95,7 @@ namespace UnityEngine
 		static Dictionary<MonoBehaviour, int> depths = new Dictionary<MonoBehaviour, int>();
 		static Vector2? press;
 		static bool released, pressed, used;
-		static int field, focus = -1;
+		static int field, focus = -1, fieldClicked = -1;
 
 		internal static void Reset() { skin = null; enabled = true; depth = 0; Drawn = new List<string>(); drawing.Clear(); groups.Clear(); depths.Clear(); press = null; focus = -1; }
 
@@ -125,7 +125,6 @@ namespace UnityEngine
 			Drawn = drawing;
 			enabled = true;
 		}
-		static int fieldClicked = -1;
 
 		static Rect Place(Rect r)
 		{
@@ -143,9 +142,8 @@ namespace UnityEngine
 		/// The part of a placed rect inside the open groups.
 		static Rect Visible(Rect screenRect)
 		{
-			List<Rect> open = groups.Reverse().ToList();
 			float ox = 0, oy = 0;
-			foreach (Rect g in open)
+			foreach (Rect g in groups.Reverse())
 			{
 				Rect abs = new Rect(g.x + ox, g.y + oy, g.width, g.height);
 				ox += g.x; oy += g.y;
