@@ -232,7 +232,6 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.Advance();
-			Input.BeginFrame();
 			Physics.Step();
 			foreach (MonoBehaviour b in Running().ToArray())
 				if (!b.started && b.awoken && b.enabled && !b.destroyed && b.gameObject.Live)

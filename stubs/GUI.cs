@@ -58,7 +58,6 @@ namespace UnityEngine
 		/// Characters for the focused text field in the next frame; '\b' deletes one.
 		public static void Type(string text) { typed += text; }
 
-		internal static void BeginFrame() { }
 		internal static void EndFrame()
 		{
 			mouseBefore = mouse;
