@@ -292,6 +292,7 @@ public class StartMenu : MonoBehaviour {
 				PlayerPrefs.SetString( (("Player" + this.numPlayer) + "Name"), this.playerName );
 				PlayerPrefs.SetInt( "LastPlayer", this.numPlayer );
 				this.playerData.numPlayer = this.numPlayer;
+				this.playerData.LoadPuntos(  );
 				this.playerData.playerName = this.playerName;
 				// Saved before the players list is reloaded and the scene load starts.
 				PlayerPrefs.Save(  );

@@ -34,6 +34,7 @@ public class HomeTests : Game
 	public void NewPlayerTakesSlotOneAndLoadsTheSelectionBehindTheLoadingScreen()
 	{
 		Home();
+		Assert.DoesNotContain(Screen, s => s.Contains("pauseButton"));
 		Name("Ana");
 		Go();
 		Assert.Contains("Main Camera/Loading(Clone)", Player.Where("Loading(Clone)"));
@@ -48,17 +49,18 @@ public class HomeTests : Game
 	}
 
 	[Theory]
-	[InlineData("Bea", 2)]
-	[InlineData("Cel", 1)]
-	public void AStoredNameReusesItsSlotElseTheLowestFreeSlotTakesIt(string name, int slot)
+	[InlineData("Bea", 2, 700)]
+	[InlineData("Cel", 1, 0)]
+	public void AStoredNameReusesItsSlotElseTheLowestFreeSlotTakesIt(string name, int slot, int points)
 	{
-		Home("s Player2Name Bea", "s Player3Name Dan", "i LastPlayer 3");
+		Home("s Player2Name Bea", "s Player3Name Dan", "i LastPlayer 3", "i 2AlexPoints 700", "i 3AlexPoints 300");
 		Name(name);
 		Go();
 		Assert.Contains("i\tLastPlayer\t" + slot, Prefs());
 		Assert.Equal(name, PlayerPrefs.GetString("Player" + slot + "Name"));
 		Assert.Equal("Bea", PlayerPrefs.GetString("Player2Name"));
 		Assert.Equal("Dan", PlayerPrefs.GetString("Player3Name"));
+		Assert.Equal(points, GameObject.Find("PlayerData").GetComponent<PlayerData>().AlexPoints);
 	}
 
 	[Fact]

@@ -19,6 +19,7 @@ public static partial class Levels
 		Build.Add<CheckNylaStatus>(go);
 		Build.Add<PauseWindow>(Build.Obj("PauseWindow", go), w =>
 		{
+			w.showButton = false;
 			w.vGUISkin = new GUISkin { name = "vippetsSkin" };
 			w.pauseWindowTexture = Build.Tex("pauseWindow", 400, 300);
 			w.pauseButtonTexture = Build.Tex("pauseButton", 64, 64);
