@@ -236,12 +236,42 @@ namespace UnityEngine
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
-	public class AnimationClip : Object
+	public struct Keyframe
 	{
-		public AnimationClip(string name) { this.name = name; }
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
-	/// A state per clip name, made on first use; a playing state's time advances (back, at a negative speed), and a Once clip stops at its end.
+	/// Keys in time order, evaluated linearly between them and held past the ends.
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		public float Evaluate(float time)
+		{
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time)
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+			return keys[keys.Length - 1].value;
+		}
+	}
+
+	/// Curves on the local y of transforms found by their path under the animated object; its length is its last key.
+	public class AnimationClip : Object
+	{
+		internal readonly List<KeyValuePair<string, AnimationCurve>> curves = new List<KeyValuePair<string, AnimationCurve>>();
+		public AnimationClip(string name) { this.name = name; }
+		public float length { get { return curves.Count == 0 ? 1 : curves.Max(c => c.Value.keys[c.Value.keys.Length - 1].time); } }
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			curves.Add(new KeyValuePair<string, AnimationCurve>(relativePath, curve));
+		}
+	}
+
+	/// A state per clip name, made on first use; a playing state's time advances (back, at a negative speed) and its clip's curves are sampled, and a Once clip stops at its end, keeping its last pose.
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
@@ -253,7 +283,7 @@ namespace UnityEngine
 			get
 			{
 				AnimationState s;
-				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name, wrapMode = wrapMode };
+				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name, wrapMode = wrapMode, length = clip != null && clip.name == name ? clip.length : 1 };
 				return s;
 			}
 		}
@@ -282,6 +312,16 @@ namespace UnityEngine
 			states = copy;
 		}
 
+		void Sample(string name, float time)
+		{
+			if (clip == null || clip.name != name) return;
+			foreach (KeyValuePair<string, AnimationCurve> c in clip.curves)
+			{
+				Transform t = c.Key == "" ? transform : transform.Find(c.Key);
+				if (t != null) t.localPosition.y = c.Value.Evaluate(time);
+			}
+		}
+
 		internal static void Step()
 		{
 			foreach (GameObject go in Engine.objects.Where(o => o.Live).ToArray())
@@ -291,10 +331,13 @@ namespace UnityEngine
 					foreach (AnimationState s in a.states.Values.Where(s => s.enabled))
 					{
 						s.time += Time.deltaTime * s.speed;
-						if (s.time < s.length && (s.speed >= 0 || s.time > 0)) continue;
-						if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) s.time = (s.time % s.length + s.length) % s.length;
-						else if (s.wrapMode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
-						else { s.enabled = false; s.time = 0; }
+						if (s.time >= s.length || (s.speed < 0 && s.time <= 0))
+						{
+							if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong) s.time = (s.time % s.length + s.length) % s.length;
+							else if (s.wrapMode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
+							else { a.Sample(s.name, Mathf.Clamp(s.time, 0, s.length)); s.enabled = false; s.time = 0; continue; }
+						}
+						a.Sample(s.name, s.time);
 					}
 				}
 		}

@@ -12,6 +12,9 @@ public class HallTests : Game
 		Run("wait 0.5");
 	}
 
+	/// Whether every name letter of the pet is shown or hidden.
+	bool Letters(string pet, string state) { return Enumerable.Range(1, pet.Length).All(l => Player.Where(pet + l).EndsWith(state)); }
+
 	/// The blocked window's text, or null when it is not shown.
 	string Blocked() { return Screen.Where(s => s.Contains("is blocked")).Select(s => s.Substring(s.IndexOf(' ', 6) + 1)).FirstOrDefault(); }
 
@@ -64,6 +67,8 @@ public class HallTests : Game
 		VippetsNames names = Of<VippetsNames>("VippetsNames");
 		Assert.Equal("TaylorHolder", names.holderToShow.name);
 		Assert.Equal(3, names.animation["Take 001"].speed);
+		Assert.True(Letters("Taylor", "visible") && Letters("Alex", "hidden"));
+		Assert.Contains("Apareix", output);
 		Assert.Contains(Screen, s => s.StartsWith("texture") && s.EndsWith("fitxaTaylor"));
 		Assert.Contains(Screen, s => s.StartsWith("label") && s.EndsWith(Languages.GetText("FitxaTextTaylor")));
 		Assert.EndsWith("active visible", Player.Where("Go"));
@@ -74,6 +79,7 @@ public class HallTests : Game
 		Assert.InRange(GameObject.Find("Alex").transform.position.z, -1.1f, -0.9f);
 		Assert.DoesNotContain(Screen, s => s.EndsWith("fitxaTaylor"));
 		Assert.Contains(Screen, s => s.EndsWith("fitxaAlex"));
+		Assert.True(Letters("Alex", "visible") && Letters("Taylor", "hidden"));
 		Assert.Equal("Alex", foco.focusTarget.name);
 		Assert.Equal("Alex", Of<PlayerData>("PlayerData").vippet);
 		NoErrors();

@@ -57,12 +57,18 @@ public static partial class Levels
 			h.activateAnimations = animated;
 		});
 
+		// The letters drop from their resting height.
+		AnimationClip drop = new AnimationClip("Take 001");
 		GameObject names = Build.Obj("VippetsNames", null, 0, 2.6f, 0);
-		Build.Add<Animation>(names, a => { a.clip = new AnimationClip("Take 001"); a.wrapMode = WrapMode.Once; });
+		Build.Add<Animation>(names, a => { a.clip = drop; a.wrapMode = WrapMode.Once; });
 		foreach (string name in HallPets)
 		{
 			GameObject holder = Build.Obj(name + "Holder", names);
-			for (int l = 0; l < name.Length; l++) Build.Add<Renderer>(Build.Obj(name + (l + 1), holder, (l - name.Length / 2f) * 0.3f, 0, 0));
+			for (int l = 0; l < name.Length; l++)
+			{
+				Build.Add<Renderer>(Build.Obj(name + (l + 1), holder, (l - name.Length / 2f) * 0.3f, 0, 0));
+				drop.SetCurve(holder.name + "/" + name + (l + 1), typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, -0.3f)));
+			}
 		}
 		Build.Add<VippetsNames>(names);
 
