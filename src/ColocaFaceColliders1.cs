@@ -96,7 +96,7 @@ public class ColocaFaceColliders1 : MonoBehaviour {
 							UnityRuntimeServices.Update(enumerator, child);
 							child.gameObject.AddComponent(typeof(SphereCollider));
 							UnityRuntimeServices.Update(enumerator, child);
-							bonesColliderSource = (SphereCollider)cabell.GetComponent("SphereCollider");
+							bonesColliderSource = (SphereCollider)child.GetComponent("SphereCollider");
 							bonesColliderSource.radius = 2;
 							
 						}

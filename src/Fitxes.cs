@@ -56,9 +56,9 @@ public class Fitxes : MonoBehaviour {
 				
 				scaleY = Screen.height / designScreenHeight;
 				
-				// Slides the card down toward 0 from where LoadFitxa placed it. The factor is
-				// clamped to 1.
-				yPosition = Mathf.Lerp( yPosition , 0, Time.time * speed);
+				// Slides the card down toward 0 from where LoadFitxa placed it, speed times the
+				// frame time of the way each frame.
+				yPosition = Mathf.Lerp( yPosition , 0, Time.deltaTime * speed);
 		}
 		
 		public virtual  void  OnGUI () {

@@ -104,9 +104,8 @@ public class HabitacioCameraBehaviors : MonoBehaviour
 				}
 			}
 		}
-		// The button is sampled every frame it is held, so the press object is the one under the
-		// cursor on the last held frame.
-		if (Input.GetMouseButton (0) && Time.timeScale > 0) {
+		// The press object and camera position are taken on the first held frame.
+		if (Input.GetMouseButton (0) && Time.timeScale > 0 && !usedMouse) {
 			tapCameraPosition = gameCamera.transform.position;
 			usedMouse = true;
 			firstMouseObject = null;
@@ -114,7 +113,7 @@ public class HabitacioCameraBehaviors : MonoBehaviour
 			Debug.DrawRay (ray.origin, ray.direction * 1000, Color.yellow);
 			if (Physics.Raycast (ray, out hit, 1000))
 				firstMouseObject = hit.collider.gameObject;
-		} else if (usedMouse) {
+		} else if (usedMouse && !(Input.GetMouseButton (0) && Time.timeScale > 0)) {
 			releaseCameraPosition = gameCamera.transform.position;
 			cameraDistance = Vector3.Distance (tapCameraPosition, releaseCameraPosition);
 			usedMouse = false;
@@ -148,7 +147,8 @@ public class HabitacioCameraBehaviors : MonoBehaviour
 			vs = selectedVippet.GetComponent ("VippetInHabitacio") as VippetInHabitacio;
 			vs.Select ();
 			// The selected pet's name is written to PlayerData.
-			pdScript.vippet = thisObject.name;
+			if (pd)
+				pdScript.vippet = thisObject.name;
 		} else if (selectedVippet) {
 			print (thisObject.name);
 			string objectName = thisObject.name;

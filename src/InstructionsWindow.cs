@@ -121,6 +121,7 @@ public class InstructionsWindow : MonoBehaviour {
 			{
 				startTouchPos = l_TouchZero.position;
 				startTouchInstructionsY = instructionsY;
+				touchesDistance = 0;
 			}
 			else
 			{

@@ -102,8 +102,11 @@ public class PauseWindow : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator GoHome()
 	{
-		// Throws if no "PlayerData" object existed when Start ran.
-		playerData.show = false;
+		// Skipped if no "PlayerData" object existed when Start ran.
+		if ((bool)playerData)
+		{
+			playerData.show = false;
+		}
 		yield return null;
 		AudioListener.volume = 1;
 		UnityEngine.MonoBehaviour.print("gohome");

@@ -97,16 +97,16 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 				}
 			}
 		}
-		if (Input.GetMouseButton(0) && Time.timeScale > 0) {
-			// Mouse press position is refreshed every held frame, so the distance on release
-			// covers only the last frame.
+		if (Input.GetMouseButton(0) && Time.timeScale > 0 && !usedMouse) {
+			// The press position is taken on the first held frame, so the distance on release
+			// covers the whole drag.
 			tapCameraPosition = gameCamera.transform.position;
 			usedMouse = true;
 			firstMouseObject = null;
 			ray = camera.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
 			Debug.DrawRay(ray.origin, ray.direction * 1000, Color.yellow);
 			if (Physics.Raycast(ray, out hit, 1000)) firstMouseObject = hit.collider.gameObject;
-		} else {
+		} else if (!(Input.GetMouseButton(0) && Time.timeScale > 0)) {
 			// Release is seen as the first frame without the button after a held one; usedMouse
 			// marks that edge.
 			if (usedMouse) {
@@ -144,7 +144,7 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 			FCScript.vippet = obj.gameObject.transform.root.gameObject;
 			FCScript.vippetAPentinar = obj.gameObject.transform.root.name;
 			FCScript.ColocaColliders();
-			pdScript.vippet = obj.gameObject.transform.root.name;
+			if (pd) pdScript.vippet = obj.gameObject.transform.root.name;
 		} else {
 			if (selectedVippet != null) {
 				vs = (VippetInPelu) (selectedVippet.GetComponent("VippetInPelu") as VippetInPelu);

@@ -169,13 +169,13 @@ public class PreparaVippetPerPentinar : MonoBehaviour {
 				orellaEs = cap.FindChild("VippetBones Ponytail1");
 
 				// Objectes dels rulos del cabell
-				cabellBottomLeft = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsCabelBL");
-				cabellBottomRight = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsCabelBR");
-				cabellMiddleLeft = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsCabellML");
-				cabellMiddleRight = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsCabellMR");
-				flequiLeft = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsFlequiL");
-				flequiRight = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsFlequiR");
-				flequiMiddle = cap.FindChild("Cabell/Cabell" + vippetAPentinar + "OsRoot/Cabell" + vippetAPentinar + "OsFlequiM");
+				cabellBottomLeft = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsCabelBL");
+				cabellBottomRight = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsCabelBR");
+				cabellMiddleLeft = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsCabellML");
+				cabellMiddleRight = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsCabellMR");
+				flequiLeft = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsFlequiL");
+				flequiRight = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsFlequiR");
+				flequiMiddle = cap.FindChild("Cabell/Cabell" + vippet.name + "OsRoot/Cabell" + vippet.name + "OsFlequiM");
 				
 				// Posem els colliders cada un a un cantonell
 				capCollider.transform.parent = cap;

@@ -18,12 +18,12 @@ public class ScreenPrints : MonoBehaviour {
 	private float timeleft;
 
 	/// <summary>
-	/// Averages the per-frame rate over roughly one second. Scaling by timeScale makes a paused
-	/// game read 0.
+	/// Averages the per-frame rate over roughly one second. A paused game, with no frame time,
+	/// adds 0.
 	/// </summary>
 	public virtual void Update(){
 		timeleft -= Time.deltaTime;
-		accum += Time.timeScale/Time.deltaTime;
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		frames++;
 		if (!(timeleft > 0))
 		{

@@ -103,7 +103,7 @@ public class SelectVippetCameraBehaviors : MonoBehaviour{
 		}
 		
 		//For Editor
-		if(Input.GetMouseButton(0) && Time.timeScale > 0){
+		if(Input.GetMouseButton(0) && Time.timeScale > 0 && !usedMouse){
 			tapCameraPosition = gameCamera.transform.position;
 			usedMouse = true;
 			firstMouseObject = null;
@@ -114,7 +114,7 @@ public class SelectVippetCameraBehaviors : MonoBehaviour{
 				firstMouseObject = hit.collider.gameObject;
 			
 			}
-		}else if(usedMouse){
+		}else if(usedMouse && !(Input.GetMouseButton(0) && Time.timeScale > 0)){
 				releaseCameraPosition = gameCamera.transform.position;
 				cameraDistance = Vector3.Distance(tapCameraPosition, releaseCameraPosition);
 				usedMouse = false;

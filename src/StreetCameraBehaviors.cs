@@ -112,9 +112,8 @@ public class StreetCameraBehaviors : MonoBehaviour
 				}
 			}
 		}
-		// While the button is held, the press position is taken again every frame, so the first
-		// object and camera position are those of the last held frame.
-		if (Input.GetMouseButton(0) && !((double) Time.timeScale <= 0))
+		// The first object and camera position are taken on the first held frame.
+		if (Input.GetMouseButton(0) && !((double) Time.timeScale <= 0) && !usedMouse)
 		{
 			tapCameraPosition = gameCamera.transform.position;
 			usedMouse = true;
@@ -123,7 +122,7 @@ public class StreetCameraBehaviors : MonoBehaviour
 			Debug.DrawRay(ray.origin, ray.direction * 1000, Color.yellow);
 			if (Physics.Raycast(ray, out hit, 1000)) firstMouseObject = hit.collider.gameObject;
 		}
-		else if (usedMouse)
+		else if (usedMouse && !(Input.GetMouseButton(0) && !((double) Time.timeScale <= 0)))
 		{
 			releaseCameraPosition = gameCamera.transform.position;
 			cameraDistance = Vector3.Distance(tapCameraPosition, releaseCameraPosition);

@@ -98,9 +98,9 @@ public class VippetInPelu : MonoBehaviour {
 		}
 		
 		// Runs after the state switch: whenever the pet is over 0.3 units from its target, the
-		// state is forced to RUNNING, overriding the others, including building states, until it
+		// state is forced to RUNNING, overriding the others but the building states, until it
 		// arrives.
-		if (Vector3.Distance (transform.position, target.transform.position) > 0.3f) {
+		if (vippetState != vippetStates.GOINGTOBUILDING && vippetState != vippetStates.ENTERINGBUILDING && Vector3.Distance (transform.position, target.transform.position) > 0.3f) {
 			vippetState = vippetStates.RUNNING;
 		}
 	}

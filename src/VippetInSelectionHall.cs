@@ -348,9 +348,12 @@ public class VippetInSelectionHall : MonoBehaviour
         audio.Play();
         yield return new WaitForSeconds(0.75f);
         
-		//runningSound
-		audio.clip = runningSound;
-		audio.loop = true;
-		audio.Play();
+		//runningSound, only for a pet that runs
+		if(vippetState == vippetStates.RUNNING)
+		{
+			audio.clip = runningSound;
+			audio.loop = true;
+			audio.Play();
+		}
 	}
 }

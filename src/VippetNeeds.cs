@@ -102,7 +102,7 @@ public class VippetNeeds : MonoBehaviour
 				//Show Need
 				if(PlayerPrefs.GetString("VippetShowingANeed") == string.Empty)
 					ShowNeed();
-				else
+				else if(PlayerPrefs.GetString("VippetShowingANeed") != transform.root.gameObject.name)
 					GetNextNeed(-1);
 			}
 		}else{

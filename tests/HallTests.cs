@@ -15,6 +15,13 @@ public class HallTests : Game
 	/// Whether every name letter of the pet is shown or hidden.
 	bool Letters(string pet, string state) { return Enumerable.Range(1, pet.Length).All(l => Player.Where(pet + l).EndsWith(state)); }
 
+	/// Where the main camera sees the pet, in screen pixels (y from the top).
+	static string OnPet(string pet)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(GameObject.Find(pet).transform.Find("Collider").position);
+		return (int)s.x + " " + (int)(UnityEngine.Screen.height - s.y);
+	}
+
 	/// The blocked window's text, or null when it is not shown.
 	string Blocked() { return Screen.Where(s => s.Contains("is blocked")).Select(s => s.Substring(s.IndexOf(' ', 6) + 1)).FirstOrDefault(); }
 
@@ -37,6 +44,9 @@ public class HallTests : Game
 		Assert.True(Of<Animation>("Stage").IsPlaying("Take 001") && Of<Animation>("Curtain").enabled);
 		Assert.True(new[] { "Alex", "Gwen", "Juliet", "LadyGigi", "Nyla", "Taylor" }.Select(GameObject.Find)
 			.All(v => v.GetComponent<VippetInSelectionHall>().enabled && v.transform.Find("Collider").GetComponent<Collider>().enabled));
+		// Their first bark does not leave the running sound looping on pets that stand still.
+		Run("wait 0.5");
+		Assert.DoesNotContain(new[] { "Alex", "Gwen", "Juliet", "LadyGigi", "Nyla", "Taylor" }, v => GameObject.Find(v).audio.loop);
 		NoErrors();
 	}
 
@@ -58,6 +68,9 @@ public class HallTests : Game
 		StartAt("VippetSelection", "i LastPlayer 1");
 		Skip();
 		Assert.Contains("GoHolder/Go 0,0.1,-2.5 active hidden", Player.Where("Go"));
+		// A press on one pet released on another chooses neither.
+		Run("press " + OnPet("Alex"), "move " + OnPet("Gwen"), "release", "wait 1");
+		Assert.Null(Of<FocoIlumina>("Blob Light Projector").focusTarget);
 		Run("tap Taylor", "wait 0.2");
 		FocoIlumina foco = Of<FocoIlumina>("Blob Light Projector");
 		Assert.Equal("Taylor", foco.focusTarget.name);

@@ -320,12 +320,12 @@ public class PiecesTests : Game
 		Assert.NotNull(head.GetComponent<SphereCollider>());
 		Transform hair = head.Find("Cabell/CabellTaylorOsRoot");
 		Assert.Equal("Vippet", hair.tag);
-		Assert.NotNull(hair.GetComponent<SphereCollider>());
+		Assert.Equal(0.3f, hair.GetComponent<SphereCollider>().radius);
 		Assert.Equal(7, hair.childCount);
 		foreach (Transform bone in hair)
 		{
 			Assert.Equal("Vippet", bone.tag);
-			Assert.NotNull(bone.GetComponent<SphereCollider>());
+			Assert.Equal(2, bone.GetComponent<SphereCollider>().radius);
 		}
 		Assert.Equal(0, face.transform.childCount);
 		NoErrors();

@@ -119,7 +119,8 @@ public class RoomTests : Game
 		Enter();
 		Run("tap Taylor", "press 100 600");
 		for (int x = 120; x <= 1000; x += 20) Run("move " + x + " 600");
-		Run("release", "wait 4");
+		// Held still until the camera settles before the release.
+		Run("wait 3", "release", "wait 4");
 		Transform cam = Camera.main.transform;
 		Assert.InRange(cam.position.x, 3, 3.81f);
 		Assert.Equal(vippetStates.SELECTED, Pet.vippetState);

@@ -159,6 +159,9 @@ public class StreetTests : Game
 		Run("tap Taylor", "press 300 500", "move 280 500", "release", "wait 2");
 		Assert.Equal(new Vector3(0, 0, 6), Pos("Taylor"));
 		Assert.NotEqual(0, Pos("Main Camera").x, 2);
+		// Held still until the camera settles, then released: still a drag.
+		Run("press 300 500", "move 250 500", "wait 3", "release", "wait 2");
+		Assert.Equal(new Vector3(0, 0, 6), Pos("Taylor"));
 		// A finger tap counts as well, once the camera has settled.
 		Run("wait 6", "touch 300 500", "lift", "wait 3");
 		Assert.NotEqual(6, Pos("Taylor").z, 1);

@@ -99,7 +99,7 @@ public static partial class Levels
 			f.fitxaBg = Build.Tex("fitxaBg", 500, 300);
 			f.textBgRect = new Rect(300, 0, 500, 300);
 			f.textMargin = 20;
-			f.speed = 0.5f;
+			f.speed = 4;
 			f.designScreenWidth = 1024;
 			f.designScreenHeight = 768;
 		});
