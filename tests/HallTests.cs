@@ -42,11 +42,11 @@ public class HallTests : Game
 		Assert.Contains(Screen, s => s.StartsWith("button 950,0,64,64 pauseButton"));
 		Assert.True(Camera.main.audio.enabled);
 		Assert.True(Of<Animation>("Stage").IsPlaying("Take 001") && Of<Animation>("Curtain").enabled);
-		Assert.True(new[] { "Alex", "Gwen", "Juliet", "LadyGigi", "Nyla", "Taylor" }.Select(GameObject.Find)
-			.All(v => v.GetComponent<VippetInSelectionHall>().enabled && v.transform.Find("Collider").GetComponent<Collider>().enabled));
+		GameObject[] pets = new[] { "Alex", "Gwen", "Juliet", "LadyGigi", "Nyla", "Taylor" }.Select(GameObject.Find).ToArray();
+		Assert.True(pets.All(v => v.GetComponent<VippetInSelectionHall>().enabled && v.transform.Find("Collider").GetComponent<Collider>().enabled));
 		// Their first bark does not leave the running sound looping on pets that stand still.
 		Run("wait 0.5");
-		Assert.DoesNotContain(new[] { "Alex", "Gwen", "Juliet", "LadyGigi", "Nyla", "Taylor" }, v => GameObject.Find(v).audio.loop);
+		Assert.DoesNotContain(pets, v => v.audio.loop);
 		NoErrors();
 	}
 
