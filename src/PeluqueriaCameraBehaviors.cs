@@ -194,7 +194,7 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 						if (pd) pdScript.show = true;
 						if (pd) pdScript.showBack = true;
 						if (pd) pdScript.showCountDown = true;
-						pdScript.caller = gameObject;
+						if (pd) pdScript.caller = gameObject;
 						moveCamera.enabled = false;
 						pentinaVippet.enabled = true;
 						pentinaVippet.SetUp();
