@@ -24,12 +24,11 @@ public class ColocaFaceColliders1 : MonoBehaviour {
 		// Use this for initialization
 		public virtual  void  Start () {
 				int i;
-				i = default(int);
 				if (vippetAPentinar != string.Empty) {
 						vippet = GameObject.Find(vippetAPentinar);
 				}else{
 						for (i = 0; i < vippetsNames.length; i++) {
-								this.vippet = GameObject.Find((String)RuntimeServices.Coerce(vippetsNames[i], typeof(String)));
+								this.vippet = GameObject.Find((String)vippetsNames[i]);
 								
 								if (vippet != null) {
 										break;
@@ -38,12 +37,9 @@ public class ColocaFaceColliders1 : MonoBehaviour {
 				}
 				// Nothing is set up when no character is found.
 				if (vippet != null) {
-						GameObject g = null;
-						
 						// The character's own Collider child is removed so only the colliders
 						// added below act on it.
-						g = vippet.transform.FindChild("Collider").gameObject;
-						Destroy(g);
+						Destroy(vippet.transform.FindChild("Collider").gameObject);
 						capCollider = transform.FindChild("caraMeshCollider").gameObject;
 						orellaEsCollider = transform.FindChild("orellaDrMeshCollider").gameObject;
 						orellaDrCollider = transform.FindChild("orellaEsMeshCollider").gameObject;
@@ -87,15 +83,9 @@ public class ColocaFaceColliders1 : MonoBehaviour {
 						// sphere collider.
 						while (enumerator.MoveNext()) {
 							
-							object current = enumerator.Current;
-							if (!(current is Transform)) {
-								current = RuntimeServices.Coerce(current, typeof(Transform));
-							}
-							child = (Transform)current;
+							child = (Transform)enumerator.Current;
 							child.tag = "Vippet";
-							UnityRuntimeServices.Update(enumerator, child);
 							child.gameObject.AddComponent(typeof(SphereCollider));
-							UnityRuntimeServices.Update(enumerator, child);
 							bonesColliderSource = (SphereCollider)child.GetComponent("SphereCollider");
 							bonesColliderSource.radius = 2;
 							

@@ -30,7 +30,7 @@ public class LoadLevelDelayed : MonoBehaviour
 	{
 		if (canLoad)
 		{
-			if ((bool)porta)
+			if (porta)
 			{
 				// Starting at time 1 with speed -1 plays the door clip backwards from that point.
 				porta.animation["Take 001"].time = 1f;
@@ -40,14 +40,14 @@ public class LoadLevelDelayed : MonoBehaviour
 			// Disabling the collider keeps a second trigger event from restarting this sequence
 			// during the waits below.
 			vippet.enabled = false;
-			((VippetInPelu)RuntimeServices.Coerce(vippet.transform.root.gameObject.GetComponent(typeof(VippetInPelu)), typeof(VippetInPelu))).vippetState = vippetStates.IDLE;
+			((VippetInPelu)vippet.transform.root.gameObject.GetComponent(typeof(VippetInPelu))).vippetState = vippetStates.IDLE;
 			if (coverNeed)
 			{
-				((VippetNeeds)RuntimeServices.Coerce(vippet.transform.root.gameObject.GetComponent(typeof(VippetNeeds)), typeof(VippetNeeds))).CoverNeed(needToCover);
+				((VippetNeeds)vippet.transform.root.gameObject.GetComponent(typeof(VippetNeeds))).CoverNeed(needToCover);
 			}
 			// The pet stays idle for two seconds before its VippetInPelu component is turned off.
 			yield return new WaitForSeconds(2f);
-			((VippetInPelu)RuntimeServices.Coerce(vippet.transform.root.gameObject.GetComponent(typeof(VippetInPelu)), typeof(VippetInPelu))).enabled = false;
+			((VippetInPelu)vippet.transform.root.gameObject.GetComponent(typeof(VippetInPelu))).enabled = false;
 			PlayerPrefs.SetString("LastSelectedVippet", vippet.transform.root.gameObject.name);
 			PlayerPrefs.SetString("LastScene", "Peluqueria");
 			// Flushes the last pet and scene to disk before the scene change.
@@ -59,7 +59,7 @@ public class LoadLevelDelayed : MonoBehaviour
 			loading.StartCoroutine_Auto(loading.LoadLevel(levelToLoad));
 			// This trigger object is destroyed right away, but the load keeps running as a
 			// coroutine on the Loading object.
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -34,13 +34,13 @@ public class Loading : MonoBehaviour
 	public virtual void Start()
 	{
 		desfase = new Vector3(0f, 0f, 2f);
-		if ((bool)playerData)
+		if (playerData)
 		{
 			playerDataScript = playerData.GetComponent("PlayerData") as PlayerData;
 			playerDataScript.show = true;
 		}
 		pauseWindow = GameObject.Find("PauseWindow");
-		if ((bool)pauseWindow)
+		if (pauseWindow)
 		{
 			pauseWindowScript = pauseWindow.GetComponent("PauseWindow") as PauseWindow;
 		}
@@ -57,10 +57,10 @@ public class Loading : MonoBehaviour
 		Colocat();
 	}
 
-	public virtual System.Collections.IEnumerator LoadLevel(string levelToLoad)
+	public virtual IEnumerator LoadLevel(string levelToLoad)
 	{
 		targetCamera = Camera.main.transform.gameObject;
-		if ((bool)pauseWindow)
+		if (pauseWindow)
 		{
 			pauseWindowScript.showButton = false;
 		}
@@ -85,21 +85,15 @@ public class Loading : MonoBehaviour
 
 	public virtual void SetVisible(bool onOff)
 	{
-		bool @as = true;
-		UnityScript.Lang.Array array = (UnityScript.Lang.Array)GetComponentsInChildren(typeof(Renderer));
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(array);
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(GetComponentsInChildren(typeof(Renderer)));
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is Renderer))
-				obj = RuntimeServices.Coerce(obj, typeof(Renderer));
-			Renderer renderer = (Renderer)obj;
+			Renderer renderer = (Renderer)enumerator.Current;
 			renderer.enabled = onOff;
-			UnityRuntimeServices.Update(enumerator, renderer);
 		}
 		// Only showing the screen changes the culling mask. Hiding it leaves the mask at 512,
 		// which is the single layer bit 9.
-		if (onOff == @as)
+		if (onOff)
 		{
 			targetCamera.camera.cullingMask = 512;
 		}

@@ -56,26 +56,15 @@ public class VippetsNames : MonoBehaviour
 		while (holderIndex < VippetsLetters.length)
 		{
 			int letterIndex = 0;
-			object lettersObject = VippetsLetters[holderIndex];
-			if (!(lettersObject is float[]))
-			{
-				lettersObject = Boo.Lang.Runtime.RuntimeServices.Coerce(lettersObject, typeof(float[]));
-			}
-			float[] letters = (float[])lettersObject;
+			float[] letters = (float[])VippetsLetters[holderIndex];
 			Transform letter;
 			System.Collections.IEnumerator children = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(VippetsHolders[holderIndex].transform);
 			while (children.MoveNext())
 			{
-				object child = children.Current;
-				if (!(child is Transform))
-				{
-					child = Boo.Lang.Runtime.RuntimeServices.Coerce(child, typeof(Transform));
-				}
-				letter = (Transform)child;
+				letter = (Transform)children.Current;
 				// Stores the resting local y of each letter, which Update later compares against
 				// as it animates.
 				letters[letterIndex] = letter.transform.localPosition.y;
-				UnityScript.Lang.UnityRuntimeServices.Update(children, letter);
 				letterIndex++;
 			}
 			holderIndex++;
@@ -95,24 +84,17 @@ public class VippetsNames : MonoBehaviour
 			System.Collections.IEnumerator children = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(holderToShow.transform);
 			while (children.MoveNext())
 			{
-				object child = children.Current;
-				if (!(child is Transform))
-				{
-					child = Boo.Lang.Runtime.RuntimeServices.Coerce(child, typeof(Transform));
-				}
-				letter = (Transform)child;
+				letter = (Transform)children.Current;
 				// An exact float comparison, so a letter hides only at exactly its resting height.
 				if (letter.transform.localPosition.y == lettersToCompare[letterIndex])
 				{
 					letter.transform.gameObject.renderer.enabled = false;
-					UnityScript.Lang.UnityRuntimeServices.Update(children, letter);
 					print("Desapareix");
 				}
 				// A letter becomes visible once it drops below its resting height.
 				if (letter.transform.localPosition.y < lettersToCompare[letterIndex])
 				{
 					letter.transform.gameObject.renderer.enabled = true;
-					UnityScript.Lang.UnityRuntimeServices.Update(children, letter);
 					print("Apareix");
 				}
 				letterIndex++;
@@ -126,10 +108,8 @@ public class VippetsNames : MonoBehaviour
 		while (holderIndex < VippetsHolders.Length)
 		{
 			GameObject holder = VippetsHolders[holderIndex];
-			Component[] renderers;
-			renderers = holder.GetComponentsInChildren(typeof(Renderer));
-			Component[] items = renderers;
-			foreach (Renderer renderer in items)
+			Component[] renderers = holder.GetComponentsInChildren(typeof(Renderer));
+			foreach (Renderer renderer in renderers)
 			{
 				renderer.enabled = on;
 			}
