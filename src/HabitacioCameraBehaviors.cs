@@ -134,10 +134,9 @@ public class HabitacioCameraBehaviors : MonoBehaviour
 
 	public virtual void  ObjectTap (GameObject obj, Vector3 point)
 	{
-		GameObject thisObject;
 		// The root object is used, so a hit on any child of a pet or piece of furniture counts as
 		// that object.
-		thisObject = obj.gameObject.transform.root.gameObject;
+		GameObject thisObject = obj.gameObject.transform.root.gameObject;
 		if (thisObject.tag == "Vippet") {
 			if (selectedVippet) {
 				vs = selectedVippet.GetComponent ("VippetInHabitacio") as VippetInHabitacio;

@@ -35,29 +35,28 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 	
 	public virtual IEnumerator Start()
 	{
-		GameObject lastVippet = null;
-		sp = (ScreenPrints) (GameObject.Find("ScreenPrints").GetComponent("ScreenPrints") as ScreenPrints);
+		sp = GameObject.Find("ScreenPrints").GetComponent("ScreenPrints") as ScreenPrints;
 		usedMouse = false;
 		gameCamera = GameObject.Find("Main Camera");
 		loading = (GameObject) Instantiate(loadingPrefab);
-		loadingScript = (Loading) (loading.GetComponent("Loading") as Loading);
+		loadingScript = loading.GetComponent("Loading") as Loading;
 		loadingScript.SetVisible(false);
 		loading.name = "Loading";
 		pauseWindow = GameObject.Find("PauseWindow");
 		if (pauseWindow) {
-			pauseWindowScript = (PauseWindow) (pauseWindow.GetComponent("PauseWindow") as PauseWindow);
+			pauseWindowScript = pauseWindow.GetComponent("PauseWindow") as PauseWindow;
 			pauseWindowScript.showButton = true;
 		}
-		pentinaVippet = (PentinaVippet) (GetComponent("PentinaVippet") as PentinaVippet);
+		pentinaVippet = GetComponent("PentinaVippet") as PentinaVippet;
 		moveCamera = (MoveCameraHabitacio) GetComponent(typeof(MoveCameraHabitacio));
 		pd = GameObject.Find("PlayerData");
-		if (pd) pdScript = (PlayerData) (pd.GetComponent("PlayerData") as PlayerData);
+		if (pd) pdScript = pd.GetComponent("PlayerData") as PlayerData;
 		cameraStartPosition = transform.position;
 		standingOnTop.collider.enabled = true;
 		// Waits one frame so the pets exist and have started before the last selected one is
 		// placed at the spawn point.
 		yield return null;
-		lastVippet = GameObject.Find(PlayerPrefs.GetString("LastSelectedVippet"));
+		GameObject lastVippet = GameObject.Find(PlayerPrefs.GetString("LastSelectedVippet"));
 		lastVippet.transform.position = GameObject.Find("SpawnPoint").transform.position;
 		((VippetInPelu) lastVippet.GetComponent(typeof(VippetInPelu))).target.transform.position = lastVippet.transform.position;
 		((VippetInPelu) lastVippet.GetComponent(typeof(VippetInPelu))).vippetState = vippetStates.IDLE;
@@ -129,17 +128,16 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 	
 	public virtual void ObjectTap(GameObject obj, Vector3 point)
 	{
-		string tag = null;
 		// Tags and names are read from the root, so a hit on any child collider acts for the whole
 		// object.
-		tag = obj.gameObject.transform.root.gameObject.tag;
+		string tag = obj.gameObject.transform.root.gameObject.tag;
 		if (tag == "Vippet") {
 			if (selectedVippet) {
-				vs = (VippetInPelu) (selectedVippet.GetComponent("VippetInPelu") as VippetInPelu);
+				vs = selectedVippet.GetComponent("VippetInPelu") as VippetInPelu;
 				vs.Deselect();
 			}
 			selectedVippet = obj.gameObject.transform.root.gameObject;
-			vs = (VippetInPelu) (selectedVippet.GetComponent("VippetInPelu") as VippetInPelu);
+			vs = selectedVippet.GetComponent("VippetInPelu") as VippetInPelu;
 			vs.Select();
 			FCScript.vippet = obj.gameObject.transform.root.gameObject;
 			FCScript.vippetAPentinar = obj.gameObject.transform.root.name;
@@ -147,7 +145,7 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 			if (pd) pdScript.vippet = obj.gameObject.transform.root.name;
 		} else {
 			if (selectedVippet != null) {
-				vs = (VippetInPelu) (selectedVippet.GetComponent("VippetInPelu") as VippetInPelu);
+				vs = selectedVippet.GetComponent("VippetInPelu") as VippetInPelu;
 				vs.Select();
 				switch (obj.gameObject.transform.root.name) {
 					case "TouchFloor":
@@ -173,10 +171,10 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 						} else {
 							if (selectedVippet) {
 								print("Deselecciono");
-								vs = (VippetInPelu) (selectedVippet.GetComponent("VippetInPelu") as VippetInPelu);
+								vs = selectedVippet.GetComponent("VippetInPelu") as VippetInPelu;
 								vs.Deselect();
 							}
-							so = (StopVippet) (obj.gameObject.transform.root.GetComponent(typeof(StopVippet)));
+							so = (StopVippet) obj.gameObject.transform.root.GetComponent(typeof(StopVippet));
 							so.vipScript.Select();
 							vs = (VippetInPelu) so.vipScript.gameObject.GetComponent(typeof(VippetInPelu));
 							selectedVippet = so.vipScript.gameObject;
@@ -199,7 +197,7 @@ public class PeluqueriaCameraBehaviors : MonoBehaviour
 						pentinaVippet.enabled = true;
 						pentinaVippet.SetUp();
 						standingOnTop.collider.enabled = false;
-						vs = (VippetInPelu) (selectedVippet.GetComponent("VippetInPelu") as VippetInPelu);
+						vs = selectedVippet.GetComponent("VippetInPelu") as VippetInPelu;
 						vs.Deselect();
 						// This script turns itself off and PentinaVippet takes input until its
 						// BackPressed enables this one again.

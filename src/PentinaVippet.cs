@@ -59,14 +59,14 @@ public class PentinaVippet : MonoBehaviour
 	
 	public virtual void SetUp()
 	{
-		sp = (ScreenPrints) (GameObject.Find("ScreenPrints").GetComponent("ScreenPrints") as ScreenPrints);
+		sp = GameObject.Find("ScreenPrints").GetComponent("ScreenPrints") as ScreenPrints;
 		usedMouse = false;
 		gameCamera = GameObject.Find("Main Camera");
 		pintaOriginalPosition = pinta.transform.position;
 		pintaOriginalRotation = pinta.transform.rotation;
 		espuma = pinta.transform.FindChild("Espuma").gameObject;
 		espuma.particleEmitter.emit = false;
-		FCScript = (PreparaVippetPerPentinar) (GameObject.Find("VippetFaceColliders").GetComponent("PreparaVippetPerPentinar") as PreparaVippetPerPentinar);
+		FCScript = GameObject.Find("VippetFaceColliders").GetComponent("PreparaVippetPerPentinar") as PreparaVippetPerPentinar;
 		cap = FCScript.cap;
 		// The pet comes from the LastSelectedVippet preference, not from the salon's selection, so
 		// the two must match.
@@ -181,42 +181,35 @@ public class PentinaVippet : MonoBehaviour
 		if (Time.time > nextBombollaTime) {
 			bombollaClone = (GameObject) Instantiate(bombollaPrefab);
 			bombollaClone.transform.position = pinta.transform.position;
-			float scale = 0.0f;
-			scale = Random.Range((float) 0.5, (float) 1);
+			float scale = Random.Range(0.5f, 1f);
 			bombollaClone.transform.localScale = new Vector3(scale, scale, scale);
-			GameObject bombollaGraph = null;
-			bombollaGraph = bombollaClone.transform.FindChild("BombollaGraph").gameObject;
+			GameObject bombollaGraph = bombollaClone.transform.FindChild("BombollaGraph").gameObject;
 			// Bigger bubbles idle slower: scale 0.5 gives speed 0.75, scale 1 gives 0.5.
 			bombollaGraph.animation["BombollaIdle"].speed = 1 - (bombollaClone.transform.localScale.x / 2);
-			float aux = 0.0f;
-			aux = Random.value;
 			// About 15% of bubbles (random value above 0.85) show the extra ShowBitxu variant.
-			if (aux > 0.85f) {
+			if (Random.value > 0.85f) {
 				print("Verd!");
 				bombollaClone.SendMessage("ShowBitxu");
 			}
-			nextBombollaTime = Time.time + Random.Range((float) 0.25, (float) 0.75);
+			nextBombollaTime = Time.time + Random.Range(0.25f, 0.75f);
 		}
 	}
 	
 	public virtual IEnumerator BackPressed(PlayerData playerData)
 	{
-		PeluqueriaCameraBehaviors ps = null;
 		GameObject vippetTarget = GameObject.Find(vippet.name + "TargetPosition");
-		VippetInPelu vs = null;
-		PreparaVippetPerPentinar FCScript = null;
 		// Disabled first so Update stops moving the comb and camera while the salon is restored.
 		enabled = false;
 		print("End BubblesGame");
 		playerData.show = false;
 		// Stops the camera glide so the salon camera can move it from the start position.
 		lerpCamera = false;
-		ps = (PeluqueriaCameraBehaviors) (Camera.main.GetComponent("PeluqueriaCameraBehaviors"));
+		PeluqueriaCameraBehaviors ps = (PeluqueriaCameraBehaviors) Camera.main.GetComponent("PeluqueriaCameraBehaviors");
 		ps.enabled = true;
 		GameObject.Find("TargetTransform").transform.position = ps.cameraStartPosition;
-		FCScript = (PreparaVippetPerPentinar) GameObject.Find("VippetFaceColliders").GetComponent("PreparaVippetPerPentinar");
+		PreparaVippetPerPentinar FCScript = (PreparaVippetPerPentinar) GameObject.Find("VippetFaceColliders").GetComponent("PreparaVippetPerPentinar");
 		FCScript.TreuColliders();
-		vs = (VippetInPelu) vippet.GetComponent("VippetInPelu");
+		VippetInPelu vs = (VippetInPelu) vippet.GetComponent("VippetInPelu");
 		vippetTarget.transform.position = vs.vippetStartPosition;
 		vippetTarget.renderer.enabled = true;
 		((CapsuleCollider) vippet.transform.FindChild("Collider").GetComponent(typeof(CapsuleCollider))).enabled = true;

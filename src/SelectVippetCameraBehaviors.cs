@@ -132,26 +132,23 @@ public class SelectVippetCameraBehaviors : MonoBehaviour{
 	}
 	
 	public virtual IEnumerator  ObjectTap ( GameObject obj ,   Vector3 point  ){
-		bool b = true;
-		
 		// The hit collider may belong to a child, so the root object's tag and name decide what
 		// was tapped.
-		GameObject obj2 = ((GameObject)(obj.gameObject.transform.root.gameObject));
+		GameObject root = obj.gameObject.transform.root.gameObject;
 		
-		VippetBlockedWindow vippetBlockedWindow = null;
-		vippetBlockedWindow = ((VippetBlockedWindow)(GameObject.Find("VippetBlockedWindow").GetComponent("VippetBlockedWindow")));
+		VippetBlockedWindow vippetBlockedWindow = (VippetBlockedWindow)GameObject.Find("VippetBlockedWindow").GetComponent("VippetBlockedWindow");
 		
 		// This resets to true on every tap. Only the locked checks below clear it, and that stops
 		// the normal selection further down.
 		canSelect = true;
 		
-		if(obj2.tag == "Vippet"){
+		if(root.tag == "Vippet"){
 			if(selectedVippet){
 				vs = selectedVippet.GetComponent("VippetInSelectionHall") as VippetInSelectionHall;
 				vs.Deselect();
 			}
 
-			if(obj2.name == "Nyla"){
+			if(root.name == "Nyla"){
 				print ("selected NYLAW");
 				// Nyla stays locked unless this slot has at least 1000 points on both Alex and
 				// Taylor. For example, 1200 and 900 still locks her.
@@ -160,55 +157,55 @@ public class SelectVippetCameraBehaviors : MonoBehaviour{
 					// character is still previewed, and Select receives false.
 					yield return new WaitForSeconds(0.5f); 
 					vippetBlockedWindow.show = true;
-					vippetBlockedWindow.vippet = obj2.name;
+					vippetBlockedWindow.vippet = root.name;
 					
 					fitxes.UnloadFitxa();
 					vippetsNames.ShowAll(false);
-					fitxes.LoadFitxa(obj2.name);
-					vippetsNames.ShowOne(obj2.name);
+					fitxes.LoadFitxa(root.name);
+					vippetsNames.ShowOne(root.name);
 					canSelect = false;
-					selectedVippet = obj2;
+					selectedVippet = root;
 					vs = selectedVippet.GetComponent("VippetInSelectionHall") as VippetInSelectionHall;
 					vs.StartCoroutine(vs.Select(canSelect));
 					
 				}
 			}
-			if(obj2.name == "LadyGigi"){
+			if(root.name == "LadyGigi"){
 				print ("selected NYLAW");
 				// LadyGigi needs at least 1000 points on both Juliet and Gwen.
 				if(PlayerPrefs.GetInt(pdScript.numPlayer+"JulietPoints")<1000||PlayerPrefs.GetInt(pdScript.numPlayer+"GwenPoints")<1000){
 					yield return new WaitForSeconds(0.5f); 
 					vippetBlockedWindow.show = true;
-					vippetBlockedWindow.vippet = obj2.name;
+					vippetBlockedWindow.vippet = root.name;
 					
 					fitxes.UnloadFitxa();
 					vippetsNames.ShowAll(false);
-					fitxes.LoadFitxa(obj2.name);
-					vippetsNames.ShowOne(obj2.name);
+					fitxes.LoadFitxa(root.name);
+					vippetsNames.ShowOne(root.name);
 					canSelect = false;
-					selectedVippet = obj2;
+					selectedVippet = root;
 					vs = selectedVippet.GetComponent("VippetInSelectionHall") as VippetInSelectionHall;
 					vs.StartCoroutine(vs.Select(canSelect));
 					
 				}
 			}
 			
-			if(canSelect == b){
+			if(canSelect){
 				vippetBlockedWindow.show = false;
-				selectedVippet = obj2;
+				selectedVippet = root;
 				
 				vs = selectedVippet.GetComponent("VippetInSelectionHall") as VippetInSelectionHall;
 				vs.StartCoroutine(vs.Select(canSelect));
 				
-				vippet = obj2;
+				vippet = root;
 				// The chosen name is stored on PlayerData, and it is what later scenes read.
-				pdScript.vippet = obj2.name;
+				pdScript.vippet = root.name;
 			}
 		}
 			
 		// Tapping the Go holder enters the street level with the last character chosen. The name
 		// is saved first so it survives the level load.
-		if(obj2.name == "GoHolder"){
+		if(root.name == "GoHolder"){
 			//Entrar a l'escenari!!
 			fitxes.show = false;
 			loading.SetActiveRecursively(true);

@@ -38,7 +38,7 @@ public class StreetCameraBehaviors : MonoBehaviour
 		loading = (GameObject) Instantiate(loadingPrefab);
 		loadingScript = loading.GetComponent("Loading") as Loading;
 		loadingScript.SetVisible(false);
-		(loading as UnityEngine.Object).name = "Loading";
+		loading.name = "Loading";
 		// The object is found by the name saved in PlayerPrefs, so the pet in this scene must be
 		// named exactly as stored; if none matches, the next line throws.
 		lastSelectedVippet = GameObject.Find(PlayerPrefs.GetString("LastSelectedVippet"));
@@ -52,13 +52,11 @@ public class StreetCameraBehaviors : MonoBehaviour
 		else if (last == "Peluqueria") lastSelectedVippetSpawnPoint = GameObject.Find("LastSelectedVippetSpawnPointPeluqueria");
 		lastSelectedVippetSpawnPoint.renderer.enabled = false;
 		Vector3 vippetPosition = lastSelectedVippet.transform.position;
-		float spawnX = lastSelectedVippetSpawnPoint.transform.position.x;
-		vippetPosition.x = spawnX;
+		vippetPosition.x = lastSelectedVippetSpawnPoint.transform.position.x;
 		lastSelectedVippet.transform.position = vippetPosition;
-		Vector3 vippetPositionZ = lastSelectedVippet.transform.position;
-		float spawnZ = lastSelectedVippetSpawnPoint.transform.position.z;
-		vippetPositionZ.z = spawnZ;
-		lastSelectedVippet.transform.position = vippetPositionZ;
+		vippetPosition = lastSelectedVippet.transform.position;
+		vippetPosition.z = lastSelectedVippetSpawnPoint.transform.position.z;
+		lastSelectedVippet.transform.position = vippetPosition;
 		lastSelectedVippet.transform.eulerAngles = Vector3.zero;
 		// Waits one frame before moving the camera target, so the camera is placed only after the
 		// first frame has run.
@@ -66,12 +64,10 @@ public class StreetCameraBehaviors : MonoBehaviour
 		// The follow target and the camera take only the spawn point's x; their y and z keep their
 		// scene values.
 		Vector3 targetPosition = ((MoveStreetCamera) GetComponent(typeof(MoveStreetCamera))).targetTransform.transform.position;
-		float targetX = lastSelectedVippetSpawnPoint.transform.position.x;
-		targetPosition.x = targetX;
+		targetPosition.x = lastSelectedVippetSpawnPoint.transform.position.x;
 		((MoveStreetCamera) GetComponent(typeof(MoveStreetCamera))).targetTransform.transform.position = targetPosition;
 		Vector3 cameraPosition = gameCamera.transform.position;
-		float cameraX = lastSelectedVippetSpawnPoint.transform.position.x;
-		cameraPosition.x = cameraX;
+		cameraPosition.x = lastSelectedVippetSpawnPoint.transform.position.x;
 		gameCamera.transform.position = cameraPosition;
 		lastSelectedVippetTarget = lastSelectedVippetScript.target;
 		// The pet's walk target is put on the pet itself so it does not set off towards an old
@@ -84,7 +80,7 @@ public class StreetCameraBehaviors : MonoBehaviour
 	public virtual void Update()
 	{
 		// Input is ignored while the game is paused with a time scale of zero.
-		if (Input.touchCount > 0 && !((double) Time.timeScale <= 0))
+		if (Input.touchCount > 0 && !(Time.timeScale <= 0))
 		{
 			touch = Input.GetTouch(0);
 			if (touch.phase == TouchPhase.Began)
@@ -113,7 +109,7 @@ public class StreetCameraBehaviors : MonoBehaviour
 			}
 		}
 		// The first object and camera position are taken on the first held frame.
-		if (Input.GetMouseButton(0) && !((double) Time.timeScale <= 0) && !usedMouse)
+		if (Input.GetMouseButton(0) && !(Time.timeScale <= 0) && !usedMouse)
 		{
 			tapCameraPosition = gameCamera.transform.position;
 			usedMouse = true;
@@ -122,7 +118,7 @@ public class StreetCameraBehaviors : MonoBehaviour
 			Debug.DrawRay(ray.origin, ray.direction * 1000, Color.yellow);
 			if (Physics.Raycast(ray, out hit, 1000)) firstMouseObject = hit.collider.gameObject;
 		}
-		else if (usedMouse && !(Input.GetMouseButton(0) && !((double) Time.timeScale <= 0)))
+		else if (usedMouse && !(Input.GetMouseButton(0) && !(Time.timeScale <= 0)))
 		{
 			releaseCameraPosition = gameCamera.transform.position;
 			cameraDistance = Vector3.Distance(tapCameraPosition, releaseCameraPosition);
@@ -147,7 +143,7 @@ public class StreetCameraBehaviors : MonoBehaviour
 		{
 			// The old pet is deselected before the new one is selected, so at most one pet shows
 			// as selected.
-			if ((bool) selectedVippet)
+			if (selectedVippet)
 			{
 				vs = selectedVippet.GetComponent("VippetInCity") as VippetInCity;
 				vs.Deselect();
@@ -156,12 +152,12 @@ public class StreetCameraBehaviors : MonoBehaviour
 			vs = selectedVippet.GetComponent("VippetInCity") as VippetInCity;
 			vs.Select();
 		}
-		else if ((bool) selectedVippet) {
-			string name = (root as UnityEngine.Object).name;
+		else if (selectedVippet) {
+			string name = root.name;
 			if (name == "TouchFloor") {
 				// If the camera moved by 0.01 or more between press and release, the gesture was a
 				// drag and sends no pet.
-				if ((double) cameraDistance >= 0.01f) return;
+				if (cameraDistance >= 0.01f) return;
 				// Uses the hit field, which still holds the release raycast that led to this call.
 				vs.target.transform.position = new Vector3(hit.point.x, hit.point.y, hit.point.z);
 				vs.vippetState = vippetStates.RUNNING;
@@ -169,38 +165,32 @@ public class StreetCameraBehaviors : MonoBehaviour
 			} else if (name == "Peluqueria") {
 				// Each building needs a child named "Entrada"; only its x and z are copied, so the
 				// target keeps its old height.
-				float _spx = root.transform.FindChild("Entrada").position.x;
-				Vector3 _vpos = vs.target.transform.position;
-				_vpos.x = _spx;
-				vs.target.transform.position = _vpos;
-				float _spz = root.transform.FindChild("Entrada").position.z;
-				Vector3 _vposZ = vs.target.transform.position;
-				_vposZ.z = _spz;
-				vs.target.transform.position = _vposZ;
+				Vector3 targetPosition = vs.target.transform.position;
+				targetPosition.x = root.transform.FindChild("Entrada").position.x;
+				vs.target.transform.position = targetPosition;
+				targetPosition = vs.target.transform.position;
+				targetPosition.z = root.transform.FindChild("Entrada").position.z;
+				vs.target.transform.position = targetPosition;
 				vs.building = root;
 				vs.vippetState = vippetStates.GOINGTOBUILDING;
 				vs.StartCoroutine(vs.Bark());
 			} else if (name == "Mansion") {
-				float _spx = root.transform.FindChild("Entrada").position.x;
-				Vector3 _vpos = vs.target.transform.position;
-				_vpos.x = _spx;
-				vs.target.transform.position = _vpos;
-				float _spz = root.transform.FindChild("Entrada").position.z;
-				Vector3 _vposZ = vs.target.transform.position;
-				_vposZ.z = _spz;
-				vs.target.transform.position = _vposZ;
+				Vector3 targetPosition = vs.target.transform.position;
+				targetPosition.x = root.transform.FindChild("Entrada").position.x;
+				vs.target.transform.position = targetPosition;
+				targetPosition = vs.target.transform.position;
+				targetPosition.z = root.transform.FindChild("Entrada").position.z;
+				vs.target.transform.position = targetPosition;
 				vs.building = root;
 				vs.vippetState = vippetStates.GOINGTOBUILDING;
 				vs.StartCoroutine(vs.Bark());
 			} else if (name == "Carrer") {
-				float _spx = root.transform.FindChild("Entrada").position.x;
-				Vector3 _vpos = vs.target.transform.position;
-				_vpos.x = _spx;
-				vs.target.transform.position = _vpos;
-				float _spz = root.transform.FindChild("Entrada").position.z;
-				Vector3 _vposZ = vs.target.transform.position;
-				_vposZ.z = _spz;
-				vs.target.transform.position = _vposZ;
+				Vector3 targetPosition = vs.target.transform.position;
+				targetPosition.x = root.transform.FindChild("Entrada").position.x;
+				vs.target.transform.position = targetPosition;
+				targetPosition = vs.target.transform.position;
+				targetPosition.z = root.transform.FindChild("Entrada").position.z;
+				vs.target.transform.position = targetPosition;
 				vs.building = root;
 				vs.vippetState = vippetStates.GOINGTOBUILDING;
 				vs.StartCoroutine(vs.Bark());
