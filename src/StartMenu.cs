@@ -122,7 +122,7 @@ public class StartMenu : MonoBehaviour {
 	/// </summary>
 	public virtual void Start(){
 		this.playerDataObj = GameObject.Find( "PlayerData" );
-		if ( !( this.playerDataObj != null ) ) {
+		if ( this.playerDataObj == null ) {
 			this.playerDataObj = ( (GameObject)Instantiate( this.playerDataPrefab ) );
 			this.playerDataObj.name = "PlayerData";
 		}
@@ -139,12 +139,12 @@ public class StartMenu : MonoBehaviour {
 	public virtual void Update(){
 		// Narrow screens get 4% less width scale, e.g. 800 / 1024 * 0.96 = 0.75.
 		if ( Screen.width < 1024 ) {
-			this.scaleX = ( ((float)Screen.width) / this.designScreenWidth ) * 0.96f;
+			this.scaleX = ( Screen.width / this.designScreenWidth ) * 0.96f;
 		}
 		else {
-			this.scaleX = ( ((float)Screen.width) / this.designScreenWidth );
+			this.scaleX = ( Screen.width / this.designScreenWidth );
 		}
-		this.scaleY = ( ((float)Screen.height) / this.designScreenHeight );
+		this.scaleY = ( Screen.height / this.designScreenHeight );
 	}
 	
 	public virtual void OnGUI(){
@@ -190,12 +190,12 @@ public class StartMenu : MonoBehaviour {
 			this.ZALVERORect = new Rect(this.OriginalZALVERORect.x * this.scale, this.OriginalZALVERORect.y * this.scale, this.OriginalZALVERORect.width * this.scale, this.OriginalZALVERORect.height * this.scale);
 			this.vippetsRect = new Rect(this.OriginalVippetsRect.x * this.scaleX, this.OriginalVippetsRect.y * this.scaleY, this.OriginalVippetsRect.width * this.scaleX, this.OriginalVippetsRect.height * this.scaleY);
 			// Anchored to the bottom-right corner at the texture's own pixel size times scale.
-			this.youtubeRect = new Rect(Screen.width - ( ((float)this.youtubeTexture.width) * this.scale ), Screen.height - ( ((float)this.youtubeTexture.height) * this.scale ), ((float)this.youtubeTexture.width) * this.scale, ((float)this.youtubeTexture.height) * this.scale);
+			this.youtubeRect = new Rect(Screen.width - ( this.youtubeTexture.width * this.scale ), Screen.height - ( this.youtubeTexture.height * this.scale ), this.youtubeTexture.width * this.scale, this.youtubeTexture.height * this.scale);
 			// Placed left of the YouTube button with a 5 pixel gap, both scaled.
-			this.facebookRect = new Rect((Screen.width - ( ((float)this.facebookTexture.width) * this.scale )) - ( 5 * this.scale ) - ( ((float)this.youtubeTexture.width) * this.scale ), Screen.height - ( ((float)this.facebookTexture.height) * this.scale ), ((float)this.facebookTexture.width) * this.scale, ((float)this.facebookTexture.height) * this.scale);
+			this.facebookRect = new Rect((Screen.width - ( this.facebookTexture.width * this.scale )) - ( 5 * this.scale ) - ( this.youtubeTexture.width * this.scale ), Screen.height - ( this.facebookTexture.height * this.scale ), this.facebookTexture.width * this.scale, this.facebookTexture.height * this.scale);
 			// The y offset uses 1.2 times scaleY but the height uses 1.5, so the button extends
 			// past the bottom edge.
-			this.instructionsButtonRect = new Rect(0, Screen.height - ( ((float)this.instructionsButtonTexture.height) * ( this.scaleY * 1.2f ) ), ((float)this.instructionsButtonTexture.width) * ( this.scaleX * 1.5f ), ((float)this.instructionsButtonTexture.height) * ( this.scaleY * 1.5f ));
+			this.instructionsButtonRect = new Rect(0, Screen.height - ( this.instructionsButtonTexture.height * ( this.scaleY * 1.2f ) ), this.instructionsButtonTexture.width * ( this.scaleX * 1.5f ), this.instructionsButtonTexture.height * ( this.scaleY * 1.5f ));
 			// Go, players and name rects are relative to groupRect.
 			GUI.BeginGroup( this.groupRect );
 			if ( GUI.Button( this.goRect, this.goTexture ) ) {
@@ -223,7 +223,7 @@ public class StartMenu : MonoBehaviour {
 				this.Instructions(  );
 			}
 		}
-		( ( ScreenPrints)( (ScreenPrints)GameObject.Find( "ScreenPrints" ).GetComponent( typeof(ScreenPrints) ) ) ).Print( Camera.main.aspect.ToString(), 9 );
+		( (ScreenPrints)GameObject.Find( "ScreenPrints" ).GetComponent( typeof(ScreenPrints) ) ).Print( Camera.main.aspect.ToString(), 9 );
 	}
 	
 	public virtual void ShowPlayersMenu(){
@@ -236,8 +236,8 @@ public class StartMenu : MonoBehaviour {
 	/// when the name is a placeholder or all slots are taken.
 	/// </summary>
 	public virtual void Go(){
-		bool isNewPlayer = false;
-		int auxPlayer = 0;
+		bool slotFound = false;
+		int freeSlot = 0;
 		// "NEW PLAYER", empty, null and names of one to three spaces count as no name and ask for
 		// a new one.
 		if ( ( ( ( this.playerName == "NEW PLAYER" ) || ( this.playerName == string.Empty ) ) || ( this.playerName == null ) ) || ( this.playerName == " " ) || ( this.playerName == "  " ) || ( this.playerName == "   " ) ) {
@@ -251,32 +251,32 @@ public class StartMenu : MonoBehaviour {
 			// A name already stored in a slot reuses that slot; if several match, the highest slot
 			// number wins.
 			if ( PlayerPrefs.GetString( "Player1Name" ) == this.playerName ) {
-				isNewPlayer = true;
+				slotFound = true;
 				this.numPlayer = 1;
 			}
 			if ( PlayerPrefs.GetString( "Player2Name" ) == this.playerName ) {
-				isNewPlayer = true;
+				slotFound = true;
 				this.numPlayer = 2;
 			}
 			if ( PlayerPrefs.GetString( "Player3Name" ) == this.playerName ) {
-				isNewPlayer = true;
+				slotFound = true;
 				this.numPlayer = 3;
 			}
-			if ( !( isNewPlayer ) ) {
+			if ( !( slotFound ) ) {
 				print( "noplayer" );
 				// Free slots are checked from 3 down to 1, so the lowest free slot is picked.
 				if ( ( PlayerPrefs.GetString( "Player3Name" ) == "NEW PLAYER" ) || ( PlayerPrefs.GetString( "Player3Name" ) == string.Empty ) ) {
-					auxPlayer = 3;
+					freeSlot = 3;
 				}
 				if ( ( PlayerPrefs.GetString( "Player2Name" ) == "NEW PLAYER" ) || ( PlayerPrefs.GetString( "Player2Name" ) == string.Empty ) ) {
-					auxPlayer = 2;
+					freeSlot = 2;
 				}
 				if ( ( PlayerPrefs.GetString( "Player1Name" ) == "NEW PLAYER" ) || ( PlayerPrefs.GetString( "Player1Name" ) == string.Empty ) ) {
-					auxPlayer = 1;
+					freeSlot = 1;
 				}
-				if ( auxPlayer > 0 ) {
-					this.numPlayer = auxPlayer;
-					isNewPlayer = true;
+				if ( freeSlot > 0 ) {
+					this.numPlayer = freeSlot;
+					slotFound = true;
 				}
 				else {
 					print( "Free a slot!" );
@@ -286,7 +286,7 @@ public class StartMenu : MonoBehaviour {
 					this.GUIEnabled = false;
 				}
 			}
-			if ( isNewPlayer ) {
+			if ( slotFound ) {
 				print( "new player" );
 				// The key is built from the slot number, e.g. slot 2 writes "Player2Name".
 				PlayerPrefs.SetString( (("Player" + this.numPlayer) + "Name"), this.playerName );
