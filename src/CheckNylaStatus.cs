@@ -9,16 +9,12 @@ public class CheckNylaStatus : MonoBehaviour {
 	/// </summary>
 	public virtual void  OnLevelWasLoaded ( int  level  ){
 			if(level!=2){
-					GameObject nylaGameObject = null;
-				
-					GameObject lady=null;
-				
 					if(PlayerPrefs.GetInt(((PlayerData)(GetComponent(typeof(PlayerData)))).numPlayer+"AlexPoints")<1000 || PlayerPrefs.GetInt(((PlayerData)(GetComponent(typeof(PlayerData)))).numPlayer+"TaylorPoints")<1000){
-							nylaGameObject = GameObject.Find("Nyla");
+							GameObject nylaGameObject = GameObject.Find("Nyla");
 							if(nylaGameObject!=null) nylaGameObject.SetActiveRecursively(false);
 					}
 					if(PlayerPrefs.GetInt(((PlayerData)(GetComponent(typeof(PlayerData)))).numPlayer+"JulietPoints")<1000 || PlayerPrefs.GetInt(((PlayerData)(GetComponent(typeof(PlayerData)))).numPlayer+"GwenPoints")<1000){
-							lady = GameObject.Find("LadyGigi");
+							GameObject lady = GameObject.Find("LadyGigi");
 							if(lady!=null) lady.SetActiveRecursively(false);
 					}
 			}

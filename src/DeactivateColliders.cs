@@ -10,10 +10,8 @@ public class DeactivateColliders : MonoBehaviour {
 		/// GetComponentsInChildren skips inactive children.
 		/// </summary>
 		public virtual  void  Start () {
-				Component[] renderers = null;
-				renderers = GetComponentsInChildren(typeof(BoxCollider));
+				Component[] colliders = GetComponentsInChildren(typeof(BoxCollider));
 				BoxCollider boxCollider;
-				Component[] colliders = renderers;
 				int x = 0;
 				int j = colliders.Length;
 				for (; x < j; x++) {

@@ -10,11 +10,8 @@ public class DetachChildren : MonoBehaviour{
 		// one included. Each keeps its world position.
 		yield return new WaitForSeconds(0.5f);
 		
-		Component[] childrenRenderers = null;
-		
-		childrenRenderers = GetComponentsInChildren(typeof(Renderer));
+		Component[] renderersList = GetComponentsInChildren(typeof(Renderer));
 		Renderer childRenderer;
-		Component[] renderersList = childrenRenderers;
 		int x = 0;
 		int j = renderersList.Length;
 		for (; x < j; x++) {

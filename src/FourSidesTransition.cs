@@ -69,10 +69,9 @@ public class FourSidesTransition : MonoBehaviour
 		// duration ends.
 		if (fade) {
 			Prepare ();
-			FadeModes mode = fadeMode;
-			if (mode == FadeModes.FadeIn) {
+			if (fadeMode == FadeModes.FadeIn) {
 				FadeIn ();
-			} else if (mode == FadeModes.FadeOut) {
+			} else if (fadeMode == FadeModes.FadeOut) {
 				FadeOut ();
 			}
 			// Panels move for duration seconds after Prepare.
@@ -125,8 +124,7 @@ public class FourSidesTransition : MonoBehaviour
 		// Runs once only, so later calls never reset the panels or the stop time.
 		if (prepared)
 			return;
-		FadeModes mode = fadeMode;
-		if (mode == FadeModes.FadeIn) {
+		if (fadeMode == FadeModes.FadeIn) {
 			Vector3 leftPosition = cuadreLeft.transform.position;
 			leftPosition.x = cuadreLeftStartX;
 			cuadreLeft.transform.position = leftPosition;
@@ -139,7 +137,7 @@ public class FourSidesTransition : MonoBehaviour
 			Vector3 bottomPosition = cuadreBottom.transform.position;
 			bottomPosition.y = cuadreBottomStartY;
 			cuadreBottom.transform.position = bottomPosition;
-		} else if (mode == FadeModes.FadeOut) {
+		} else if (fadeMode == FadeModes.FadeOut) {
 			Vector3 leftPosition = cuadreLeft.transform.position;
 			leftPosition.x = cuadreLeftEndX;
 			cuadreLeft.transform.position = leftPosition;

@@ -7,11 +7,9 @@ public class HideAllRenderers : MonoBehaviour
 
 	public virtual void  Start ()
 	{
-		Component[] allRenderers = null;
-		allRenderers = GetComponentsInChildren (typeof(Renderer));
+		Component[] renderers = GetComponentsInChildren (typeof(Renderer));
 		Renderer rendererComponent;
 		int index = 0;
-		Component[] renderers = allRenderers;
 		for (int count = renderers.Length; index < count; index++) {
 			rendererComponent = (Renderer) renderers [index];
 			rendererComponent.enabled = show;

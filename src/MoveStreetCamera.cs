@@ -198,21 +198,18 @@ public class MoveStreetCamera : MonoBehaviour
 
 	public virtual void PinchCamera()
 	{
-		float pinchDelta = default(float);
-		float zoomOffset = default(float);
-		float targetZ = default(float);
 		firstPinchDistance = Vector2.Distance(firstPinchInputPosition, firstPinchInputPositionB);
 		currentPinchDistance = Vector2.Distance(currentPinchInputPosition, currentPinchInputPositionB);
 		// Both distances are measured from the first and current positions of the same two touches
 		// in the same order.
 		if (firstPinchDistance != currentPinchDistance)
 		{
-			pinchDelta = firstPinchDistance - currentPinchDistance;
+			float pinchDelta = firstPinchDistance - currentPinchDistance;
 			// Spreading the fingers apart moves z down, e.g. 100 px wider gives -2 units from the
 			// starting z.
-			zoomOffset = pinchDelta / 50;
+			float zoomOffset = pinchDelta / 50;
 			sp.Print("Pinching...", 2);
-			targetZ = cameraStartMovingPosition.z + zoomOffset;
+			float targetZ = cameraStartMovingPosition.z + zoomOffset;
 			// Only applied while strictly between maxFront and maxBack. Otherwise the target keeps
 			// its last z.
 			if (!(targetZ <= maxFront.position.z))

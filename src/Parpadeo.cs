@@ -25,13 +25,11 @@ public class Parpadeo : MonoBehaviour
 	
 	public virtual void  Update()
 	{
-		bool obret;
-		obret = true;
 		// Parpadea moves nextParpadeo into the future, so the check below fails this same frame
 		// and the lids stay shown for timeUllsTancats.
 		if (!(Time.time <= nextParpadeo) && !ullsTancats)
 			Parpadea();
-		if (!(Time.time <= nextParpadeo) && ullsTancats == obret)
+		if (!(Time.time <= nextParpadeo) && ullsTancats)
 			ObreUlls();
 	}
 	

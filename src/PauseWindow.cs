@@ -47,13 +47,13 @@ public class PauseWindow : MonoBehaviour
 		pauseWindowRect = new Rect(Screen.width / 2 - pauseWindowTexture.width / 2, Screen.height / 2 - pauseWindowTexture.height / 2, pauseWindowTexture.width, pauseWindowTexture.height);
 		pauseButtonRect = new Rect(Screen.width - pauseButtonTexture.width - pauseButtonMargin, 0f, pauseButtonTexture.width, pauseButtonTexture.height);
 		playerDataObj = GameObject.Find("PlayerData");
-		if ((bool)playerDataObj)
+		if (playerDataObj)
 		{
 			playerData = playerDataObj.GetComponent("PlayerData") as PlayerData;
 		}
 		// The window outlives scene loads, but the playerData found here is kept from the first
 		// scene only.
-		UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
+		DontDestroyOnLoad(transform.gameObject);
 	}
 
 	public virtual void OnGUI()
@@ -94,22 +94,22 @@ public class PauseWindow : MonoBehaviour
 	{
 		AudioListener.volume = 1;
 		Time.timeScale = 1;
-		UnityEngine.MonoBehaviour.print("continue");
+		print("continue");
 		showWindow = false;
 		showButton = true;
 		ToggleMusic(true);
 	}
 
-	public virtual System.Collections.IEnumerator GoHome()
+	public virtual IEnumerator GoHome()
 	{
 		// Skipped if no "PlayerData" object existed when Start ran.
-		if ((bool)playerData)
+		if (playerData)
 		{
 			playerData.show = false;
 		}
 		yield return null;
 		AudioListener.volume = 1;
-		UnityEngine.MonoBehaviour.print("gohome");
+		print("gohome");
 		ToggleMusic(false);
 		// The time scale must be restored before loading, or the next scene starts paused.
 		Time.timeScale = 1;
@@ -124,7 +124,7 @@ public class PauseWindow : MonoBehaviour
 
 	public virtual void SaveAndExit()
 	{
-		UnityEngine.MonoBehaviour.print("save");
+		print("save");
 		transform.root.gameObject.SendMessage("SavePoints");
 		PlayerPrefs.Save();
 		Application.Quit();
@@ -143,7 +143,7 @@ public class PauseWindow : MonoBehaviour
 
 	public virtual void ToggleMusic(bool turn)
 	{
-		if ((bool)musicObject)
+		if (musicObject)
 		{
 			musicObject.audio.enabled = turn;
 		}

@@ -145,10 +145,9 @@ public class PreparaVippetPerPentinar : MonoBehaviour {
 
 			if (vippet != null){
 				// Desactivem el collider del vippet
-				GameObject colliderToRemove = null;
 				// The character's own collider is disabled while the hair colliders are in use,
 				// and TreuColliders enables it again.
-				colliderToRemove = (GameObject) vippet.transform.FindChild ("Collider").gameObject;
+				GameObject colliderToRemove = vippet.transform.FindChild ("Collider").gameObject;
 				colliderToRemove.collider.enabled = false;
 
 				// Agafem els fills necessaris per posar la animacio i els objectes als que anire penjat
@@ -232,9 +231,8 @@ public class PreparaVippetPerPentinar : MonoBehaviour {
 		/// </summary>
 		public virtual void TreuColliders()
 		{
-			GameObject auxColl;
-			auxColl = (GameObject) vippet.transform.FindChild("Collider").gameObject;
-			auxColl.collider.enabled = true;
+			GameObject colliderToRestore = vippet.transform.FindChild("Collider").gameObject;
+			colliderToRestore.collider.enabled = true;
 
 			// Treiem els colliders del pare
 			capCollider.transform.parent = null;

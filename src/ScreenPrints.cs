@@ -27,7 +27,7 @@ public class ScreenPrints : MonoBehaviour {
 		frames++;
 		if (!(timeleft > 0))
 		{
-			fps = String.Empty + (accum/frames).ToString("f2");
+			fps = (accum/frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0;
 			frames = 0;

@@ -30,11 +30,11 @@ public class ShowPauseMenu : MonoBehaviour{
 		// Below 1024 pixels wide the button is shrunk a further 4 percent. For example, at 800
 		// wide scaleX = 800/1024*0.96 = 0.75.
 		if(Screen.width < 1024 ) {
-			scaleX = ((float)Screen.width)/designScreenWidth * 0.96f;
+			scaleX = Screen.width/designScreenWidth * 0.96f;
 		} else {
-			scaleX = ((float)Screen.width)/designScreenWidth;
+			scaleX = Screen.width/designScreenWidth;
 		}
-		scaleY = ((float)Screen.height)/designScreenHeight;
+		scaleY = Screen.height/designScreenHeight;
 	}
 	
 	public virtual void  OnGUI (){

@@ -25,14 +25,14 @@ public class StartBubblesGame : MonoBehaviour {
 	/// collider's root object.
 	/// </summary>
 	public virtual IEnumerator OnTriggerEnter( Collider vc  ){
-		this.vippet = ( (GameObject)vc.transform.root.gameObject );
+		this.vippet = vc.transform.root.gameObject;
 		this.Nma = ( this.vippet.GetComponent( "NavMeshAgent" ) as NavMeshAgent );
 		this.Nma.Stop(  );
 		this.Vip = ( this.vippet.GetComponent( "VippetInPelu" ) as VippetInPelu );
 		this.Vip.vippetState = vippetStates.IDLE;
 		yield return new WaitForSeconds( 1 );
-		( ( Renderer)this.startButton.transform.FindChild( "OptimalPlane" ).renderer ).enabled = true;
-		( ( Collider)this.startButton.transform.collider ).enabled = true;
+		this.startButton.transform.FindChild( "OptimalPlane" ).renderer.enabled = true;
+		this.startButton.transform.collider.enabled = true;
 	}
 	
 	/// <summary>
@@ -40,9 +40,9 @@ public class StartBubblesGame : MonoBehaviour {
 	/// the pet leaves.
 	/// </summary>
 	public virtual void OnTriggerExit( Collider vc  ){
-		( ( Renderer)this.startButton.transform.FindChild( "OptimalPlane" ).renderer ).enabled = false;
-		( ( Renderer)this.startButton.renderer ).enabled = false;
-		( ( Collider)this.startButton.collider ).enabled = false;
+		this.startButton.transform.FindChild( "OptimalPlane" ).renderer.enabled = false;
+		this.startButton.renderer.enabled = false;
+		this.startButton.collider.enabled = false;
 	}
 	
 	/// <summary>

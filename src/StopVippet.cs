@@ -19,7 +19,7 @@ public class StopVippet : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter( Collider vippet  ){
 		// Takes the pet script from the collider's root object.
-		this.vipScript = ( ((GameObject)vippet.transform.root.gameObject).GetComponent( "VippetInPelu" ) as VippetInPelu );
+		this.vipScript = ( vippet.transform.root.gameObject.GetComponent( "VippetInPelu" ) as VippetInPelu );
 		this.vipScript.vippetState = vippetStates.IDLE;
 		this.hasVippet = true;
 	}

@@ -29,17 +29,17 @@ public class StopVippetEnHabitacio : MonoBehaviour {
 	public virtual IEnumerator OnTriggerEnter( Collider vippet  ){
 		if ( vippet.transform.tag == "Vippet" && this.canLoad) {
 			// The pet script is read from the collider's parent, not its root.
-			this.vipScript = ( ((GameObject)vippet.transform.parent.gameObject).GetComponent( "VippetInHabitacio" ) as VippetInHabitacio );
-			((AudioSource)this.vipScript.gameObject.audio).enabled = false;
+			this.vipScript = ( vippet.transform.parent.gameObject.GetComponent( "VippetInHabitacio" ) as VippetInHabitacio );
+			this.vipScript.gameObject.audio.enabled = false;
 			GameObject.Find( "VippetsCos" ).animation.Play( "idle" );
 			GameObject.Find( "Cabell" ).animation.Play( "Idle" );
 			this.vipScript.vippetState = vippetStates.IDLE;
 			this.vipScript.enabled = false;
-			this.nmaScript = ( ((GameObject)vippet.transform.parent.gameObject).GetComponent( "NavMeshAgent" ) as NavMeshAgent );
+			this.nmaScript = ( vippet.transform.parent.gameObject.GetComponent( "NavMeshAgent" ) as NavMeshAgent );
 			// Agent and destination scripts are turned off so the pet stops moving during the
 			// wait.
 			this.nmaScript.enabled = false;
-			this.nmdScript = ( ((GameObject)vippet.transform.parent.gameObject).GetComponent( "NavMeshDest" ) as NavMeshDest );
+			this.nmdScript = ( vippet.transform.parent.gameObject.GetComponent( "NavMeshDest" ) as NavMeshDest );
 			this.nmdScript.enabled = false;
 			PlayerPrefs.SetString( "LastSelectedVippet", this.vipScript.gameObject.name );
 			this.pd = ( (PlayerData)GameObject.Find( "PlayerData" ).GetComponent( "PlayerData" ) );

@@ -30,7 +30,7 @@ public class VippetBlockedWindow : MonoBehaviour
 
     public virtual void Start()
     {
-        pd = (((PlayerData)(GameObject.Find("PlayerData").GetComponent("PlayerData")))) as PlayerData;
+        pd = GameObject.Find("PlayerData").GetComponent("PlayerData") as PlayerData;
 
         // Points still needed to reach 1000, keyed by player number. A stored 750 gives 250, and a
         // missing key reads as 0, giving 1000.

@@ -176,7 +176,6 @@ public class VippetInCity : MonoBehaviour
 		var ray = new Ray(rayOrigin.transform.position,fwd);
 			
 		RaycastHit hit;
-		hit = new RaycastHit();
 			
 		Debug.DrawRay(rayOrigin.position,fwd * 100,Color.green);
 			

@@ -327,7 +327,7 @@ public class VippetInHabitacio : MonoBehaviour {
 		puntuaRate = Random.Range(1, 3);
 		if (Time.time > nextPuntuationTime) {
 			nextPuntuationTime = Time.time + puntuaRate;
-			pd.IncreasePoints((int)Mathf.Round(Random.Range(1, 3)));
+			pd.IncreasePoints(Random.Range(1, 3));
 		}
 		
 		// The first Eat frame fixes a 10-second meal; startedEating is cleared when the state

@@ -333,11 +333,9 @@ public class VippetInSelectionHall : MonoBehaviour
 		
 		// Facing is overridden to the slot's yaw, so an idle pet always looks the way its slot
 		// does.
-		float tmpAngle = selectionTargetPosition.gameObject.transform.eulerAngles.y;
-		Vector3 tmpVec = transform.eulerAngles;
-		
-		tmpVec.y = tmpAngle;
-		transform.eulerAngles = tmpVec;
+		Vector3 eulerAngles = transform.eulerAngles;
+		eulerAngles.y = selectionTargetPosition.gameObject.transform.eulerAngles.y;
+		transform.eulerAngles = eulerAngles;
 	}
 	
 	public virtual IEnumerator Bark ()

@@ -124,7 +124,7 @@ public class VippetNeeds : MonoBehaviour
 	{
 		// The int Random.Range excludes the upper bound, so this yields 0 to 3.
 		if(n == -1)
-			need = (int)Mathf.Floor((float)Random.Range(0,4));
+			need = Random.Range(0,4);
 		else
 			need = n;
 		

@@ -14,10 +14,7 @@ public class test : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		Touch touch;
-		int nextId = default(int);
-		Ray ray = default(Ray);
-		RaycastHit hit = default(RaycastHit);
+		RaycastHit hit;
 		string text = string.Empty;
 		if (Input.touchCount > 0)
 		{
@@ -26,10 +23,10 @@ public class test : MonoBehaviour
 			
 			while (i < Input.touchCount)
 			{
-				touch = Input.GetTouch(i);
+				Touch touch = Input.GetTouch(i);
 				// One-based index of the next touch, used only in the label.
-				nextId = i + 1;
-				ray = camera.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0.0F));
+				int nextId = i + 1;
+				Ray ray = camera.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0.0F));
 				Debug.DrawRay(ray.origin, (ray.direction * 1000), Color.yellow);
 				// Rays reaching no collider within 1000 units hide their marker.
 				if (Physics.Raycast(ray, out hit, 1000))
