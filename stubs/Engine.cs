@@ -154,12 +154,12 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Exception inner = e.InnerException;
-				Debug.LogError(inner.GetType().Name + ": " + inner.Message + " in " + b.GetType().Name + "." + name + Where(inner));
+				Debug.LogError(inner.GetType().Name + ": " + inner.Message + " in " + b.GetType().Name + "." + name + SourceFile(inner));
 			}
 			return true;
 		}
 
-		static string Where(Exception e)
+		static string SourceFile(Exception e)
 		{
 			string line = (e.StackTrace ?? "").Split('\n').FirstOrDefault(l => l.Contains(":line ")) ?? "";
 			int i = line.LastIndexOf(" in ");
@@ -184,7 +184,7 @@ namespace UnityEngine
 				try { more = top.MoveNext(); }
 				catch (Exception e)
 				{
-					Debug.LogError(e.GetType().Name + ": " + e.Message + " in coroutine of " + co.owner.GetType().Name + Where(e));
+					Debug.LogError(e.GetType().Name + ": " + e.Message + " in coroutine of " + co.owner.GetType().Name + SourceFile(e));
 					break;
 				}
 				if (!more) { co.stack.Pop(); continue; }

@@ -94,7 +94,7 @@ namespace UnityEngine
 		static Dictionary<MonoBehaviour, int> depths = new Dictionary<MonoBehaviour, int>();
 		static Vector2? press;
 		static bool released, pressed, used;
-		static int field, focus = -1, fieldClicked = -1;
+		static int fieldCount, focus = -1, fieldClicked = -1;
 
 		internal static void Reset() { skin = null; enabled = true; depth = 0; Drawn = new List<string>(); drawing.Clear(); groups.Clear(); depths.Clear(); press = null; focus = -1; }
 
@@ -107,7 +107,7 @@ namespace UnityEngine
 			released = Input.GetMouseButtonUp(0);
 			if (pressed) press = Mouse;
 			used = false;
-			field = 0;
+			fieldCount = 0;
 			drawing = new List<string>();
 			foreach (MonoBehaviour b in running.ToArray().OrderBy(x => depths.ContainsKey(x) ? depths[x] : 0))
 			{
@@ -179,7 +179,7 @@ namespace UnityEngine
 		public static string TextField(Rect r, string text, int maxLength)
 		{
 			text = text ?? "";
-			int id = field++;
+			int id = fieldCount++;
 			Rect hit = Visible(Place(r));
 			if (enabled && pressed && !used && hit.Contains(press.Value)) { focus = id; fieldClicked = id; used = true; }
 			if (id == focus && enabled)

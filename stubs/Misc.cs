@@ -27,7 +27,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Engine.Write(message == null ? "Null" : message.ToString()); }
+		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Engine.Write("error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }

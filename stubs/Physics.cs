@@ -280,7 +280,7 @@ namespace UnityEngine
 			float left = d.magnitude;
 			if (left <= 1e-4f) return;
 			float step = Math.Min(speed * Time.deltaTime, left);
-			transform.position = p + d / d.magnitude * step;
+			transform.position = p + d / left * step;
 			transform.rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 	}

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 2-8 on the Home level (job 1, the splash, is in SplashTests).
+/// The Home level: the name field and slots, messages, the players window, instructions, links and language (the splash is in SplashTests).
 public class HomeTests : Game
 {
 	/// The players window is a 600x400 group centred on a 1024x768 screen: slot rows 65 px apart.

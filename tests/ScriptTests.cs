@@ -4,7 +4,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-/// Scripts the jobs rest on, run on the engine stand-in: Languages, PlayerData, VippetNeeds.
+/// Scripts the levels rest on, run on the engine stand-in: Languages, PlayerData, VippetNeeds.
 public class ScriptTests : Game
 {
 	[Fact]
