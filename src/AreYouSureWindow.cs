@@ -29,7 +29,7 @@ public class AreYouSureWindow : MonoBehaviour {
 						
 						// The label is a button as wide as its character count times letterSize;
 						// clicking it does nothing.
-						if( GUI.Button(new Rect(((float)areYouSureTexture.width) / 2 - (((float)areYouSureLabel.Length) * letterSize) / 2, letterSize / 2, ((float)areYouSureLabel.Length) * letterSize, letterSize), areYouSureLabel)) {
+						if( GUI.Button(new Rect(((float)areYouSureTexture.width) / 2 - (areYouSureLabel.Length * letterSize) / 2, letterSize / 2, areYouSureLabel.Length * letterSize, letterSize), areYouSureLabel)) {
 								Nothing();
 						}
 						

@@ -68,7 +68,7 @@ public class VippetBlockedWindow : MonoBehaviour
                                          
             // The localized text needs at least four '#'-separated parts, since the branches below
             // index 0 to 3.
-            preText = Languages.GetText("BlockedVippet").Split("#"[0]);
+            preText = Languages.GetText("BlockedVippet").Split('#');
 
             // Any vippet other than these two keeps the previous text.
             if (vippet == "Nyla") //Nyla o Heartslide

@@ -178,7 +178,7 @@ public class VippetInHabitacio : MonoBehaviour {
 					// MoveToTarget are skipped, so a pet starting near its target still turns and
 					// runs before stopping.
 					timeToRun = Time.time + turningTime;
-					particles.GetComponent (typeof (ParticleEmitter)).particleEmitter.emit = false;
+					particles.particleEmitter.emit = false;
 					break;
 				case vippetStates.GOINGTOEAT:
 					vippetCos.animation.CrossFade("Running", 0.5f);
@@ -318,7 +318,7 @@ public class VippetInHabitacio : MonoBehaviour {
 		pd.showBack = false;
 		pd.showCountDown = false;
 		
-		particles.GetComponent (typeof (ParticleEmitter)).particleEmitter.emit = true;
+		particles.particleEmitter.emit = true;
 		audio.Stop();
 		transform.root.gameObject.SendMessage("CoverNeed", 0);
 		
@@ -338,7 +338,7 @@ public class VippetInHabitacio : MonoBehaviour {
 		}
 		
 		if (startedEating == true && Time.time > stopEatingTime) {
-			particles.GetComponent (typeof (ParticleEmitter)).particleEmitter.emit = false;
+			particles.particleEmitter.emit = false;
 			vippetState = vippetStates.IDLE;
 			audio.loop = false;
 			audio.clip = chooseDirectionSound;
