@@ -1,7 +1,6 @@
 // Stand-in for the UnityScript runtime pieces the converted scripts call: Boo's RuntimeServices and UnityScript's Array.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
 
 namespace Boo.Lang
@@ -31,10 +30,10 @@ namespace UnityScript.Lang
 	/// UnityScript's Array.
 	public class Array
 	{
-		readonly List<object> items = new List<object>();
-		public Array(params object[] values) { items.AddRange(values); }
-		public int length { get { return items.Count; } }
-		public object this[int i] { get { return items[i]; } set { items[i] = value; } }
+		readonly object[] items;
+		public Array(params object[] values) { items = values; }
+		public int length { get { return items.Length; } }
+		public object this[int i] { get { return items[i]; } }
 	}
 
 	public static class UnityRuntimeServices
